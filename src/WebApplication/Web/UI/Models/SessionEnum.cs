@@ -1,0 +1,7 @@
+namespace WebApplication.Web.UI.Models
+{
+    public enum SessionEnum
+    {
+        ACTIVATION_DATA
+    }
+}
