@@ -4,8 +4,6 @@ using ClassLibrary.Service.ActivationModule;
 using ClassLibrary.Service.MenuModule;
 using ClassLibrary.Service.MenuModule.Models;
 using System;
-using System.Data.Entity;
-using System.Data.Entity.Core.Objects;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;

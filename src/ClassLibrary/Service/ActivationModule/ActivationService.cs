@@ -1,0 +1,6 @@
+namespace ClassLibrary.Service.ActivationModule
+{
+    public class ActivationService
+    {
+    }
+}

@@ -1,0 +1,56 @@
+using System.Net;
+using System.Text.RegularExpressions;
+using Npgsql;
+
+namespace Tests;
+
+/// <summary>A browser-like client of the running site: keeps cookies, follows redirects, signs in.</summary>
+public class Site
+{
+    public static readonly string BaseUrl = Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8080";
+    public static readonly string ConnectionString = Environment.GetEnvironmentVariable("SITE_DB") ?? "Host=127.0.0.1;Database=schoolfee;Username=schoolfee;Password=schoolfee";
+    public const string AdminEmail = "admin@sekolah.local", AdminPassword = "admin123";
+
+    private readonly HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(BaseUrl) };
+
+    /// <summary>The address of the last page (after redirects) and its HTML.</summary>
+    public string Url { get; private set; }
+    public string Html { get; private set; }
+
+    public static async Task<Site> SignedIn(string email = AdminEmail, string password = AdminPassword)
+    {
+        var site = new Site();
+        await site.Get("/ApplicationAccess/Login");
+        await site.Post("/ApplicationAccess/Login", ("__RequestVerificationToken", site.Token()), ("Email", email), ("Password", password));
+        return site;
+    }
+
+    public async Task<string> Get(string path) => Read(await client.GetAsync(path));
+
+    public async Task<string> Post(string path, params (string Name, string Value)[] fields) =>
+        Read(await client.PostAsync(path, new FormUrlEncodedContent(fields.Select(f => new KeyValuePair<string, string>(f.Name, f.Value)))));
+
+    public async Task<HttpResponseMessage> Send(HttpRequestMessage request) => await client.SendAsync(request);
+
+    private string Read(HttpResponseMessage response)
+    {
+        Url = response.RequestMessage.RequestUri.PathAndQuery;
+        return Html = WebUtility.HtmlDecode(response.Content.ReadAsStringAsync().Result);
+    }
+
+    /// <summary>The anti-forgery token of the last page's form.</summary>
+    public string Token() => Regex.Match(Html, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]*)\"").Groups[1].Value;
+
+    /// <summary>Runs SQL on the site's database (parameters @p0, @p1, ...) and returns the first value; for test data.</summary>
+    public static object Sql(string sql, params object[] args)
+    {
+        using var connection = new NpgsqlConnection(ConnectionString);
+        connection.Open();
+        using var command = new NpgsqlCommand(sql, connection);
+        for (int i = 0; i < args.Length; i++) command.Parameters.AddWithValue("p" + i, args[i]);
+        return command.ExecuteScalar();
+    }
+
+    /// <summary>A text no other test run uses, for names and numbers.</summary>
+    public static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N")[..8];
+}
