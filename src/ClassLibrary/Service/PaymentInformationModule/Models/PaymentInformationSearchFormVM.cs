@@ -1,0 +1,22 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using ClassLibrary.Entities.Models;
+using ClassLibrary.Service.Models;
+
+namespace ClassLibrary.Service.PaymentInformationModule.Models
+{
+    public class PaymentInformationSearchFormVM : BaseFormVM
+    {
+        [Display(Name = "NIS / Nama / No. Kwitansi")]
+        public string Keyword { get; set; }
+
+        [Display(Name = "Dari"), DataType(DataType.Date)]
+        public DateTime? StartDate { get; set; }
+
+        [Display(Name = "Sampai"), DataType(DataType.Date)]
+        public DateTime? EndDate { get; set; }
+
+        public List<Payment> Payments { get; set; }
+    }
+}
