@@ -38,14 +38,13 @@ SELECT ""StudentId"" FROM st", nis));
         var nis = Site.Unique("N");
         int student = Arrange(nis);
         var site = await Site.SignedIn();
-        Assert.Contains($"/Payment/BillingDetail/{student}", await site.Get("/Payment?Keyword=" + nis));
+        Assert.Contains($"BillingDetail/{student}", await site.Get("/Payment?Keyword=" + nis));
         var id = await Pay(site, student, "40000", "50000");
         Assert.Contains("Pembayaran Berhasil Disimpan.", site.Html);
         Assert.Contains("<th>90000</th>", await site.Get("/Payment/Print/" + id));
         Assert.DoesNotContain("Keluar", site.Html);
         Assert.Contains("<td>60000</td><td>01/07/2024</td>", await site.Get($"/Payment/BillingDetail/{student}"));
-        var today = DateTime.Today.ToString("yyyy-MM-dd");
-        Assert.Contains("<td>90000</td><td>Sah</td>", await site.Get($"/PaymentInformation?Keyword={nis}&StartDate={today}&EndDate={today}"));
+        Assert.Contains("<td>90000</td><td>Sah</td>", await site.Get($"/PaymentInformation?Keyword={nis}&StartDate={DateTime.Today:yyyy-MM-dd}"));
         Assert.DoesNotContain("<td>90000</td>", await site.Get($"/PaymentInformation?Keyword={nis}&EndDate=2020-01-01"));
     }
 
@@ -71,6 +70,6 @@ SELECT ""StudentId"" FROM st", nis));
         await site.Post(site.Url, ("PaymentId", id), ("Reason", "Dobel"));
         Assert.Contains($"Pembayaran dengan nomor kwitansi {id} berhasil dibatalkan.", site.Html);
         Assert.Contains("<td>100000</td><td>01/07/2024</td>", await site.Get($"/Payment/BillingDetail/{student}"));
-        Assert.Contains($"<td>{id}</td><td>{nis}</td><td>{nis}</td><td>Dobel</td>", await site.Get("/PaymentCancellationInformation?Keyword=" + nis));
+        Assert.Contains($"<td>{id}</td><td>{nis}</td><td>{nis}</td><td>Dobel</td>", await site.Get("/PaymentCancellationInformation"));
     }
 }

@@ -6,7 +6,6 @@ namespace ClassLibrary.Service.PaymentCancellationInformationModule.Models
 {
     public class PaymentCancellationInformationSearchFormVM : BaseFormVM
     {
-        public string Keyword { get; set; }
         public List<PaymentCancellation> PaymentCancellations { get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace ClassLibrary.Service.PaymentInformationModule.Models
 {
     public class PaymentInformationSearchFormVM : BaseFormVM
     {
-        [Display(Name = "NIS / Nama / No. Kwitansi")]
+        [Display(Name = "Kata Kunci")]
         public string Keyword { get; set; }
 
         [Display(Name = "Dari"), DataType(DataType.Date)]
