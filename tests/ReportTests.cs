@@ -11,7 +11,7 @@ public class ReportTests
         return Convert.ToInt32(Site.Sql(sql, columnsAndValues.Where((_, i) => i % 2 == 1).ToArray()));
     }
 
-    // Costs of 500000 due 9 days ago and 300000 due in 9 days; the student pays 120000 and 45000 of them on the day, and 70000 cancelled.
+    // Costs of 500000 due 9 days ago and 300000 due in 9 days; the student pays 120000 and 45000 on the day, and 70000 cancelled.
     static (int Year, string Nis, DateTime Day) Arrange()
     {
         var nis = Site.Unique("R");
@@ -20,17 +20,15 @@ public class ReportTests
         var branch = Insert("InstitutionBranches", "InstitutionId", Site.Sql("""SELECT min("InstitutionId") FROM "Institutions" """), "Name", "C", "IsActive", true);
         var school = Insert("Schools", "InstitutionBranchId", branch, "EducationalLevelId", level, "Name", nis, "IsActive", true);
         var year = Insert("EducationYears", "SchoolId", school, "Name", "2024", "IsActive", true);
-        var group = Insert("ClassGroups", "EducationYearId", year, "ClassLevelId", Insert("ClassLevels", "EducationalLevelId", level, "ClassLevelOrder", 1, "Name", "I"), "Name", "A");
         var student = Insert("Students", "IdentificationNumber", nis, "Name", nis, "SchoolId", school, "IsActive", true);
-        Insert("Enrollments", "StudentId", student, "ClassGroupId", group);
         var user = Site.Sql("""SELECT min("UserId") FROM "Users" """);
-        foreach (var (amount, due, payments) in new[] { (500000m, -9, new[] { 120000m, -70000m }), (300000m, 9, new[] { 45000m }) })
+        foreach (var (amount, due, payments) in new[] { (500000m, -9, new[] { (120000m, false), (70000m, true) }), (300000m, 9, new[] { (45000m, false) }) })
         {
             var cost = Insert("EducationCosts", "EducationYearId", year, "Name", "SPP", "Amount", amount, "DueDate", DateTime.Today.AddDays(due), "IsOptional", false, "IsActive", true);
-            foreach (var paid in payments)
+            foreach (var (paid, cancelled) in payments)
             {
-                var payment = Insert("Payments", "StudentId", student, "UserId", user, "PaymentDate", day, "IsCancelled", paid < 0);
-                Insert("PaymentDetails", "PaymentId", payment, "EducationCostId", cost, "Amount", Math.Abs(paid));
+                var payment = Insert("Payments", "StudentId", student, "UserId", user, "PaymentDate", day, "IsCancelled", cancelled);
+                Insert("PaymentDetails", "PaymentId", payment, "EducationCostId", cost, "Amount", paid);
             }
         }
         return (year, nis, day);
@@ -50,7 +48,7 @@ public class ReportTests
     }
 
     [Fact]
-    public async Task BillAndPaymentInformationShowsBillsAndPaymentsNotCancelledAndDownloadsThem()
+    public async Task BillAndPaymentInformationAndItsDownload()
     {
         var (year, nis, _) = Arrange();
         var site = await Site.SignedIn();
@@ -60,7 +58,7 @@ public class ReportTests
     }
 
     [Fact]
-    public async Task OverdueBillReportShowsWhatRemainsPastDueAndDownloadsIt()
+    public async Task OverdueBillReportAndItsDownload()
     {
         var (year, _, _) = Arrange();
         var site = await Site.SignedIn();
@@ -69,7 +67,7 @@ public class ReportTests
     }
 
     [Fact]
-    public async Task PaymentReportListsTheDaysPaymentsNotCancelled()
+    public async Task PaymentReportOfADay()
     {
         var (_, nis, day) = Arrange();
         var site = await Site.SignedIn();

@@ -19,7 +19,7 @@ namespace ClassLibrary.Service.OverdueBillReportModule
             }
             using (var db = new DatabaseContext())
             {
-                model.Students = db.Enrollments.Where(e => e.ClassGroup.EducationYearId == model.EducationYearId).Select(e => e.Student).Distinct().OrderBy(s => s.Name).ToList()
+                model.Students = db.Students.Where(s => db.EducationYears.Any(y => y.EducationYearId == model.EducationYearId && y.SchoolId == s.SchoolId)).OrderBy(s => s.Name).ToList()
                     .Select(s => new OverdueStudentVM { Student = s, Overdue = BillVM.Load(db, s.StudentId, model.EducationYearId.Value).Where(b => b.IsOverdue).Sum(b => b.Remaining) })
                     .Where(s => s.Overdue > 0).ToList();
             }

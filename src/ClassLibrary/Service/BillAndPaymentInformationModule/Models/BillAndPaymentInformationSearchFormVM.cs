@@ -5,7 +5,6 @@ using ClassLibrary.Entities.DataAccessLayer;
 using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.Models;
 using ClassLibrary.Service.OverdueBillReportModule.Models;
-using Microsoft.EntityFrameworkCore;
 
 namespace ClassLibrary.Service.BillAndPaymentInformationModule.Models
 {
@@ -20,7 +19,7 @@ namespace ClassLibrary.Service.BillAndPaymentInformationModule.Models
 
         public Student FindStudent(DatabaseContext db)
         {
-            return db.Students.Include(s => s.School).FirstOrDefault(s => s.IdentificationNumber == IdentificationNumber
+            return db.Students.FirstOrDefault(s => s.IdentificationNumber == IdentificationNumber
                 && db.EducationYears.Any(y => y.EducationYearId == EducationYearId && y.SchoolId == s.SchoolId));
         }
 
