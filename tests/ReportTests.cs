@@ -4,41 +4,27 @@ namespace Tests;
 
 public class ReportTests
 {
-    static int Insert(string table, params object[] columnsAndValues)
-    {
-        var columns = columnsAndValues.Where((_, i) => i % 2 == 0).ToList();
-        var sql = $"INSERT INTO \"{table}\" (\"{string.Join("\", \"", columns)}\") VALUES ({string.Join(", ", columns.Select((_, i) => "@p" + i))}) RETURNING *";
-        return Convert.ToInt32(Site.Sql(sql, columnsAndValues.Where((_, i) => i % 2 == 1).ToArray()));
-    }
-
-    // Costs of 500000 due 9 days ago and 300000 due in 9 days; the student pays 120000 and 45000 on the day, and 70000 cancelled.
-    static (int Year, string Nis, DateTime Day) Arrange()
-    {
-        var nis = Site.Unique("R");
-        var day = new DateTime(2000, 1, 1).AddDays(Random.Shared.Next(20000));
-        var level = Insert("EducationalLevels", "Name", "SD");
-        var branch = Insert("InstitutionBranches", "InstitutionId", Site.Sql("""SELECT min("InstitutionId") FROM "Institutions" """), "Name", "C", "IsActive", true);
-        var school = Insert("Schools", "InstitutionBranchId", branch, "EducationalLevelId", level, "Name", nis, "IsActive", true);
-        var year = Insert("EducationYears", "SchoolId", school, "Name", "2024", "IsActive", true);
-        var student = Insert("Students", "IdentificationNumber", nis, "Name", nis, "SchoolId", school, "IsActive", true);
-        var user = Site.Sql("""SELECT min("UserId") FROM "Users" """);
-        foreach (var (amount, due, payments) in new[] { (500000m, -9, new[] { (120000m, false), (70000m, true) }), (300000m, 9, new[] { (45000m, false) }) })
-        {
-            var cost = Insert("EducationCosts", "EducationYearId", year, "Name", "SPP", "Amount", amount, "DueDate", DateTime.Today.AddDays(due), "IsOptional", false, "IsActive", true);
-            foreach (var (paid, cancelled) in payments)
-            {
-                var payment = Insert("Payments", "StudentId", student, "UserId", user, "PaymentDate", day, "IsCancelled", cancelled);
-                Insert("PaymentDetails", "PaymentId", payment, "EducationCostId", cost, "Amount", paid);
-            }
-        }
-        return (year, nis, day);
-    }
+    // A student (NIS and name: nis) of a new year with SPP 500000 due 9 days ago and Buku 300000 due in 9 days; on the day
+    // the student pays 120000 of SPP and 45000 of Buku, and 70000 of SPP in a payment that is cancelled. Returns the year.
+    static int Arrange(string nis, DateTime day) => Convert.ToInt32(Site.Sql(@"WITH
+l AS (INSERT INTO ""EducationalLevels""(""Name"") VALUES('SD') RETURNING *),
+b AS (INSERT INTO ""InstitutionBranches""(""InstitutionId"",""Name"",""IsActive"") SELECT MIN(""InstitutionId""),'C',true FROM ""Institutions"" RETURNING *),
+s AS (INSERT INTO ""Schools""(""InstitutionBranchId"",""EducationalLevelId"",""Name"",""IsActive"") SELECT ""InstitutionBranchId"",""EducationalLevelId"",'S',true FROM l,b RETURNING *),
+y AS (INSERT INTO ""EducationYears""(""SchoolId"",""Name"",""IsActive"") SELECT ""SchoolId"",'2024',true FROM s RETURNING *),
+st AS (INSERT INTO ""Students""(""IdentificationNumber"",""Name"",""SchoolId"",""IsActive"") SELECT @p0,@p0,""SchoolId"",true FROM s RETURNING *),
+k AS (INSERT INTO ""EducationCosts""(""EducationYearId"",""Name"",""Amount"",""DueDate"",""IsOptional"",""IsActive"")
+SELECT ""EducationYearId"",n,a,CURRENT_DATE+d,false,true FROM y,(VALUES('SPP',500000,-9),('Buku',300000,9)) v(n,a,d) RETURNING *),
+p AS (INSERT INTO ""Payments""(""StudentId"",""UserId"",""PaymentDate"",""IsCancelled"")
+SELECT ""StudentId"",(SELECT MIN(""UserId"") FROM ""Users""),@p1,c FROM st,(VALUES(false),(true)) v(c) RETURNING *),
+d AS (INSERT INTO ""PaymentDetails""(""PaymentId"",""EducationCostId"",""Amount"")
+SELECT ""PaymentId"",""EducationCostId"",a FROM p,k,(VALUES(false,'SPP',120000),(false,'Buku',45000),(true,'SPP',70000)) v(c,n,a) WHERE ""IsCancelled""=c AND ""Name""=n)
+SELECT ""EducationYearId"" FROM y", nis, day));
 
     static async Task AssertFigures(Site site, string page, string download, params int[] figures)
     {
-        await site.Get(page);
         var response = await site.Send(new HttpRequestMessage(HttpMethod.Get, download));
         var sheet = new StreamReader(new ZipArchive(await response.Content.ReadAsStreamAsync()).GetEntry("xl/worksheets/sheet1.xml").Open()).ReadToEnd();
+        await site.Get(page);
         foreach (var figure in figures)
         {
             Assert.Contains($">{figure}<", site.Html);
@@ -50,17 +36,17 @@ public class ReportTests
     [Fact]
     public async Task BillAndPaymentInformationAndItsDownload()
     {
-        var (year, nis, _) = Arrange();
+        var nis = Site.Unique("N");
+        var query = $"?EducationYearId={Arrange(nis, DateTime.Today)}&IdentificationNumber={nis}";
         var site = await Site.SignedIn();
-        Assert.Contains("NIS harus diisi", await site.Get($"/BillAndPaymentInformation?EducationYearId={year}"));
-        var query = $"?EducationYearId={year}&IdentificationNumber={nis}";
-        await AssertFigures(site, "/BillAndPaymentInformation" + query, "/BillAndPaymentInformation/DownloadBillAndPaymentInformation" + query, 500000, 120000, 380000, 300000, 45000, 255000);
+        Assert.Contains("NIS harus diisi", await site.Get("/BillAndPaymentInformation"));
+        await AssertFigures(site, "/BillAndPaymentInformation" + query, "/BillAndPaymentInformation/DownloadBillAndPaymentInformation" + query, 500000, 120000, 380000, 300000, 45000, 255000, 165000);
     }
 
     [Fact]
     public async Task OverdueBillReportAndItsDownload()
     {
-        var (year, _, _) = Arrange();
+        var year = Arrange(Site.Unique("N"), DateTime.Today);
         var site = await Site.SignedIn();
         Assert.Contains("Tahun ajaran harus diisi", await site.Get("/OverdueBillReport"));
         await AssertFigures(site, $"/OverdueBillReport?EducationYearId={year}", $"/OverdueBillReport/DownloadReport?EducationYearId={year}", 380000);
@@ -69,7 +55,9 @@ public class ReportTests
     [Fact]
     public async Task PaymentReportOfADay()
     {
-        var (_, nis, day) = Arrange();
+        var nis = Site.Unique("N");
+        var day = new DateTime(1900, 1, 1).AddDays(Random.Shared.Next(30000));
+        Arrange(nis, day);
         var site = await Site.SignedIn();
         Assert.Contains("Tanggal harus diisi", await site.Get("/PaymentReport"));
         await site.Get($"/PaymentReport?PaymentDate={day:yyyy-MM-dd}");
