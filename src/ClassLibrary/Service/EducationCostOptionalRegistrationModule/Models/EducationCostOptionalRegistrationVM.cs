@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using ClassLibrary.Entities.Models;
+using ClassLibrary.Service.EducationCostModule.Models;
+using ClassLibrary.Service.Models;
+
+namespace ClassLibrary.Service.EducationCostOptionalRegistrationModule.Models;
+
+public enum EducationCostOptionalStatusEnum
+{
+    [Display(Name = "Registrasikan")] Register,
+    [Display(Name = "Batalkan Registrasi")] UnRegister
+}
+
+public class EducationCostOptionalRegistrationSearchFormVM : EducationCostSearchFormVM
+{
+}
+
+public class EducationCostOptionalSearchStudentFormVM : BaseFormVM
+{
+    public int EducationCostId { get; set; }
+    public string Keyword { get; set; }
+    public EducationCost EducationCost { get; set; }
+    public List<Student> Students { get; set; }
+    public List<int> RegisteredIds { get; set; }
+}
+
+public class EducationCostOptionalRegisterUnRegisterFormVM : BaseFormVM
+{
+    public int EducationCostId { get; set; }
+    public EducationCostOptionalStatusEnum EducationCostOptionalStatus { get; set; }
+    public Student Student { get; set; }
+    public EducationCostOptionalSearchStudentFormVM SearchStudentFormVM { get; set; }
+}
