@@ -5,7 +5,6 @@ using ClassLibrary.Service.StudentModule.Models;
 using System;
 using System.Web;
 using System.Web.Mvc;
-using System.Data.Entity;
 using ClassLibrary.Entities.Models;
 using ClassLibrary.Entities;
 using ClassLibrary.Service.ClassGroupModule;

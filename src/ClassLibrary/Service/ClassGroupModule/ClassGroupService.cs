@@ -1,0 +1,40 @@
+using System.Linq;
+using ClassLibrary.Entities.DataAccessLayer;
+using ClassLibrary.Entities.Models;
+using ClassLibrary.Service.ClassGroupModule.Models;
+using Microsoft.EntityFrameworkCore;
+
+namespace ClassLibrary.Service.ClassGroupModule;
+
+public class ClassGroupService
+{
+    public ClassGroupSearchFormVM GetClassGroup(ClassGroupSearchFormVM model)
+    {
+        using var db = new DatabaseContext();
+        model.ClassGroups = db.ClassGroups.Include(g => g.EducationYear.School).Include(g => g.ClassLevel)
+            .Where(g => (g.EducationYear.School.Name + " " + g.EducationYear.Name + " " + g.Name).ToLower().Contains((model.Keyword ?? "").ToLower())).OrderBy(g => g.Name).ToList();
+        return model;
+    }
+
+    public int CreateClassGroup(ClassGroupCreateFormVM model)
+    {
+        using var db = new DatabaseContext();
+        var group = db.Add(new ClassGroup { EducationYearId = model.EducationYearId.Value, ClassLevelId = model.ClassLevelId.Value, Name = model.Name }).Entity;
+        db.SaveChanges();
+        return group.ClassGroupId;
+    }
+
+    public ClassGroupEditFormVM LoadEditForm(int id)
+    {
+        using var db = new DatabaseContext();
+        return new ClassGroupEditFormVM { ClassGroupId = id, Name = db.ClassGroups.Find(id).Name };
+    }
+
+    public int EditSave(ClassGroupEditFormVM model)
+    {
+        using var db = new DatabaseContext();
+        db.ClassGroups.Find(model.ClassGroupId).Name = model.Name;
+        db.SaveChanges();
+        return model.ClassGroupId;
+    }
+}

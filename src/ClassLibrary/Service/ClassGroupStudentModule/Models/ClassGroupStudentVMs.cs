@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.Linq;
+using ClassLibrary.Entities.DataAccessLayer;
+using ClassLibrary.Entities.Models;
+using ClassLibrary.Service.EducationYearModule;
+
+namespace ClassLibrary.Service.ClassGroupStudentModule.Models;
+
+public class ClassGroupStudentSearchFormVM
+{
+    public int? EducationYearId { get; set; }
+    public Dictionary<int, string> EducationYears => Choices.EducationYears();
+    public Dictionary<ClassGroup, int> ClassGroups { get; set; }
+}
+
+public class ClassGroupStudentManageStudentSearchFormVM
+{
+    public int ClassGroupId { get; set; }
+    public string Keyword { get; set; }
+    public List<Student> Students { get; set; }
+
+    /// <summary>Students of the school in no group of the year.</summary>
+    public List<Student> Candidates { get; set; }
+}
+
+public class ChangeClassFormVM
+{
+    public int EnrollmentId { get; set; }
+
+    [Required(ErrorMessage = "Rombongan belajar tujuan harus diisi")]
+    public int? ClassGroupId { get; set; }
+
+    public Dictionary<int, string> ClassGroups
+    {
+        get
+        {
+            using var db = new DatabaseContext();
+            return db.ClassGroups.Where(g => db.Enrollments.Any(e => e.EnrollmentId == EnrollmentId && e.ClassGroupId != g.ClassGroupId && e.ClassGroup.EducationYearId == g.EducationYearId && e.ClassGroup.ClassLevelId == g.ClassLevelId))
+                .ToDictionary(g => g.ClassGroupId, g => g.Name);
+        }
+    }
+}
