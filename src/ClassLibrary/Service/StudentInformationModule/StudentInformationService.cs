@@ -1,0 +1,26 @@
+using System.Linq;
+using ClassLibrary.Entities.DataAccessLayer;
+using ClassLibrary.Service.StudentInformationModule.Models;
+using ClassLibrary.Service.StudentModule;
+using Microsoft.EntityFrameworkCore;
+
+namespace ClassLibrary.Service.StudentInformationModule
+{
+    public class StudentInformationService
+    {
+        public StudentInformationDataVM GetStudent(StudentInformationSearchFormVM model)
+        {
+            using (var db = new DatabaseContext())
+            {
+                return new StudentInformationDataVM
+                {
+                    Keyword = model.Keyword,
+                    EducationYearId = model.EducationYearId,
+                    EducationYears = db.EducationYears.Include(y => y.School).ToList(),
+                    Students = new StudentService().GetStudent(model).Students,
+                    Enrollments = db.Enrollments.Include(e => e.ClassGroup).Where(e => e.ClassGroup.EducationYearId == model.EducationYearId).ToList()
+                };
+            }
+        }
+    }
+}
