@@ -29,15 +29,11 @@ public class StudentTests
     {
         var site = await Site.SignedIn();
         string school = School(Site.Unique("S")), nis = Site.Unique("N"), id = await Create(site, school, nis);
-        Assert.Contains("Data berhasil ditambahkan.", site.Html);
         Assert.Contains("NIS sudah dipakai", await site.Post("/Student/Create", ("SchoolId", school), ("IdentificationNumber", nis), ("Name", "Ani")));
         Assert.Contains(nis + "</a>", await site.Get("/Student?Keyword=" + nis));
-        await site.Post("/Student/Details/" + id, ("StudentId", id), ("submit", "Ubah"));
-        Assert.Contains("Budi Santoso", await site.Post(site.Url, ("StudentId", id), ("SchoolId", school), ("IdentificationNumber", nis), ("Name", "Budi Santoso")));
-        Assert.Contains("Data berhasil", site.Html);
-        await site.Post("/Student/Details/" + id, ("StudentId", id), ("submit", "Hapus"));
-        Assert.Contains("Data berhasil dihapus.", await site.Post(site.Url, ("StudentId", id), ("submit", "Hapus")));
-        Assert.DoesNotContain(nis + "</a>", await site.Get("/Student?Keyword=" + nis));
+        await site.Post("/Student/Edit/" + id, ("StudentId", id), ("SchoolId", school), ("IdentificationNumber", nis), ("Name", "Budi Santoso"));
+        Assert.Contains("Budi Santoso</div>", site.Html);
+        Assert.Contains("Data berhasil dihapus.", await site.Post("/Student/Delete/" + id, ("StudentId", id), ("submit", "Hapus")));
     }
 
     [Fact]

@@ -36,8 +36,9 @@ namespace ClassLibrary.Service.StudentModule
             using (var db = new DatabaseContext())
             {
                 var student = new Student { IsActive = true };
-                db.Students.Add(student);
-                return Save(db, student, model);
+                db.Students.Add(student).CurrentValues.SetValues(model);
+                db.SaveChanges();
+                return student.StudentId;
             }
         }
 
@@ -54,17 +55,10 @@ namespace ClassLibrary.Service.StudentModule
         {
             using (var db = new DatabaseContext())
             {
-                return Save(db, db.Students.Find(model.StudentId), model);
+                db.Entry(db.Students.Find(model.StudentId)).CurrentValues.SetValues(model);
+                db.SaveChanges();
+                return model.StudentId;
             }
-        }
-
-        int Save(DatabaseContext db, Student student, StudentCreateFormVM model)
-        {
-            student.SchoolId = model.SchoolId.Value;
-            student.IdentificationNumber = model.IdentificationNumber;
-            student.Name = model.Name;
-            db.SaveChanges();
-            return student.StudentId;
         }
 
         public StudentDetailFormVM LoadDetailForm(int id)
