@@ -1,6 +1,30 @@
-namespace ClassLibrary.Service.ActivationModule
+using System;
+using System.Linq;
+using ClassLibrary.Entities.DataAccessLayer;
+using ClassLibrary.Entities.Models;
+using ClassLibrary.Service.ActivationModule.Models;
+
+namespace ClassLibrary.Service.ActivationModule;
+
+public class ActivationService
 {
-    public class ActivationService
+    public ActivationCheckFormVM LoadActivationForm() => new() { DeviceId = Environment.MachineName };
+
+    public ActivationDataVM SaveActivation(ActivationSaveFormVM model)
     {
+        using var db = new DatabaseContext();
+        var activation = db.Activations.FirstOrDefault() ?? db.Activations.Add(new Activation()).Entity;
+        activation.SerialNumber = model.SerialNumber;
+        activation.DeviceId = model.DeviceId;
+        activation.License = model.License;
+        activation.LicenseLevel = model.LicenseLevel.ToString();
+        db.SaveChanges();
+        return GetActivation();
+    }
+
+    public ActivationDataVM GetActivation()
+    {
+        using var db = new DatabaseContext();
+        return db.Activations.Select(a => new ActivationDataVM { SerialNumber = a.SerialNumber, DeviceId = a.DeviceId, License = a.License, LicenseLevel = a.LicenseLevel }).FirstOrDefault() ?? new();
     }
 }

@@ -29,12 +29,12 @@ namespace WebApplication.Web.UI.Controllers
                     postData.serial_number = model.SerialNumber;
                     postData.device_id = model.DeviceId;
 
-                    string url = "https://license-server.example/api/activation/check";
+                    string url = System.Configuration.ConfigurationManager.AppSettings["LicenseServerUrl"] + "/api/activation/check";
                     using (var client = new System.Net.Http.HttpClient())
                     {
                         var apiUrl = Newtonsoft.Json.JsonConvert.SerializeObject(postData);
                         var contentString = new System.Net.Http.StringContent(apiUrl, System.Text.Encoding.UTF8, "application/json");
-                        var response = await client.PostAsync(url, contentString);
+                        var response = client.PostAsync(url, contentString).Result;
                         // Json.Decode returns a dynamic object, so a missing status or message
                         // member fails only at runtime when it is accessed.
                         var jsonResult = System.Web.Helpers.Json.Decode(response.Content.ReadAsStringAsync().Result);
@@ -103,8 +103,8 @@ namespace WebApplication.Web.UI.Controllers
                     postData.serial_number = model.SerialNumber;
                     postData.device_id = model.DeviceId;
 
-                    string checkUrl = "https://license-server.example/api/activation/check";
-                    string url = "https://license-server.example/api/activation/save";
+                    string checkUrl = System.Configuration.ConfigurationManager.AppSettings["LicenseServerUrl"] + "/api/activation/check";
+                    string url = System.Configuration.ConfigurationManager.AppSettings["LicenseServerUrl"] + "/api/activation/save";
                     using (var client = new System.Net.Http.HttpClient())
                     {
                         ApiActivationCheckForm checkData = new ApiActivationCheckForm();
@@ -116,7 +116,7 @@ namespace WebApplication.Web.UI.Controllers
                         // The check is repeated here rather than trusting the License and
                         // LicenseLevel posted back from the form, so both are overwritten with the
                         // values the server returns for this serial number and device.
-                        var checkResponse = await client.PostAsync(checkUrl, checkContent);
+                        var checkResponse = client.PostAsync(checkUrl, checkContent).Result;
                         var jsonResult = System.Web.Helpers.Json.Decode(checkResponse.Content.ReadAsStringAsync().Result);
 
                         if (jsonResult.status.is_success)
@@ -126,7 +126,7 @@ namespace WebApplication.Web.UI.Controllers
 
                             var apiUrl = Newtonsoft.Json.JsonConvert.SerializeObject(postData);
                             var contentString = new System.Net.Http.StringContent(apiUrl, System.Text.Encoding.UTF8, "application/json");
-                            var response = await client.PostAsync(url, contentString);
+                            var response = client.PostAsync(url, contentString).Result;
                             jsonResult = System.Web.Helpers.Json.Decode(response.Content.ReadAsStringAsync().Result);
                         }
 
@@ -206,7 +206,7 @@ namespace WebApplication.Web.UI.Controllers
                 using (var client = new System.Net.WebClient())
                 {
                     // Only opening the stream is checked; it is disposed without reading the body.
-                    using (var stream = client.OpenRead("https://google.com"))
+                    using (var stream = client.OpenRead(System.Configuration.ConfigurationManager.AppSettings["ConnectivityCheckUrl"]))
                     {
                         return true;
                     }
