@@ -1,5 +1,7 @@
 using System.Web.Mvc;
 using ClassLibrary.Service.Models;
+using ClassLibrary.Service.UserAccessModule.Models;
+using ClassLibrary.Service.UserAccessModule;
 using ClassLibrary.Service.StudentInformationModule;
 using ClassLibrary.Service.StudentInformationModule.Models;
 using ClassLibrary.Service.StudentModule;
