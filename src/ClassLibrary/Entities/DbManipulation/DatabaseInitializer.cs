@@ -3,31 +3,30 @@ using System.Linq;
 using ClassLibrary.Entities.DataAccessLayer;
 using ClassLibrary.Entities.Models;
 
-namespace ClassLibrary.Entities.DbManipulation
-{
-    /// <summary>Creates the schema on first use and seeds what a first start needs.</summary>
-    public static class DatabaseInitializer
-    {
-        public const string AdminEmail = "admin@sekolah.local";
-        public const string AdminPassword = "admin123";
+namespace ClassLibrary.Entities.DbManipulation;
 
-        public static void Initialize(DatabaseContext db)
+/// <summary>Creates the schema on first use and seeds what a first start needs.</summary>
+public static class DatabaseInitializer
+{
+    public const string AdminEmail = "admin@sekolah.local";
+    public const string AdminPassword = "admin123";
+
+    public static void Initialize(DatabaseContext db)
+    {
+        db.Database.EnsureCreated();
+        if (!db.Users.Any())
         {
-            db.Database.EnsureCreated();
-            if (!db.Users.Any())
+            var admin = new User { Email = AdminEmail, Name = "Administrator", Password = System.Web.Helpers.Crypto.HashPassword(AdminPassword), IsActive = true };
+            foreach (ModuleEnum module in Enum.GetValues(typeof(ModuleEnum)))
             {
-                var admin = new User { Email = AdminEmail, Name = "Administrator", Password = System.Web.Helpers.Crypto.HashPassword(AdminPassword), IsActive = true };
-                foreach (ModuleEnum module in Enum.GetValues(typeof(ModuleEnum)))
-                {
-                    admin.UserModules.Add(new UserModule { Module = module });
-                }
-                db.Users.Add(admin);
+                admin.UserModules.Add(new UserModule { Module = module });
             }
-            if (!db.Institutions.Any())
-            {
-                db.Institutions.Add(new Institution { Name = "Yayasan Pendidikan" });
-            }
-            db.SaveChanges();
+            db.Users.Add(admin);
         }
+        if (!db.Institutions.Any())
+        {
+            db.Institutions.Add(new Institution { Name = "Yayasan Pendidikan" });
+        }
+        db.SaveChanges();
     }
 }

@@ -5,38 +5,31 @@ using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.ApplicationAccessModule.Models;
 using Microsoft.Owin;
 
-namespace ClassLibrary.Service.ApplicationAccessModule
+namespace ClassLibrary.Service.ApplicationAccessModule;
+
+public class ApplicationAccessService
 {
-    public class ApplicationAccessService
+    /// <summary>Signs in the user whose credentials the form has already checked.</summary>
+    public void Login(LoginFormVM model, OwinContext owinContext)
     {
-        /// <summary>Signs in the user whose credentials the form has already checked.</summary>
-        public void Login(LoginFormVM model, OwinContext owinContext)
-        {
-            owinContext.Authentication.SignIn(new ClaimsIdentity(new[] { new Claim(ClaimTypes.Name, model.Email) }, "Forms"));
-        }
+        owinContext.Authentication.SignIn(new ClaimsIdentity(new[] { new Claim(ClaimTypes.Name, model.Email) }, "Forms"));
+    }
 
-        public void Logout(OwinContext owinContext)
-        {
-            owinContext.Authentication.SignOut();
-        }
+    public void Logout(OwinContext owinContext)
+    {
+        owinContext.Authentication.SignOut();
+    }
 
-        /// <summary>The signed-in user.</summary>
-        public User GetUser(OwinContext owinContext)
-        {
-            string email = owinContext.Authentication.User.Identity.Name;
-            using (var db = new DatabaseContext())
-            {
-                return db.Users.FirstOrDefault(u => u.Email == email);
-            }
-        }
+    public User GetUser(OwinContext owinContext)
+    {
+        using var db = new DatabaseContext();
+        return db.Users.FirstOrDefault(u => u.Email == owinContext.Authentication.User.Identity.Name);
+    }
 
-        public UnauthorizedFormVM LoadUsers(UnauthorizedFormVM model)
-        {
-            using (var db = new DatabaseContext())
-            {
-                model.Users = db.Users.Where(u => u.IsActive && u.UserModules.Any(m => m.Module == model.Module)).OrderBy(u => u.Name).ToList();
-            }
-            return model;
-        }
+    public UnauthorizedFormVM LoadUsers(UnauthorizedFormVM model)
+    {
+        using var db = new DatabaseContext();
+        model.Users = db.Users.Where(u => u.IsActive && u.UserModules.Any(m => m.Module == model.Module)).OrderBy(u => u.Name).ToList();
+        return model;
     }
 }

@@ -2,14 +2,13 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.Reflection;
 
-namespace ClassLibrary.Service.ExtClass
+namespace ClassLibrary.Service.ExtClass;
+
+public static class EnumExtension
 {
-    public static class EnumExtension
+    /// <summary>The [Display(Name = ...)] of an enum member, or its name when it has none.</summary>
+    public static string GetDisplayName(this Enum value)
     {
-        /// <summary>The [Display(Name = ...)] of an enum member, or its name when it has none.</summary>
-        public static string GetDisplayName(this Enum value)
-        {
-            return value.GetType().GetMember(value.ToString())[0].GetCustomAttribute<DisplayAttribute>()?.GetName() ?? value.ToString();
-        }
+        return value.GetType().GetMember(value.ToString())[0].GetCustomAttribute<DisplayAttribute>()?.GetName() ?? value.ToString();
     }
 }

@@ -3,41 +3,40 @@ using System.Collections.Generic;
 using System.Linq;
 using ClassLibrary.Entities.DataAccessLayer;
 
-namespace ClassLibrary.Service.Models
-{
-    /// <summary>One bill of a student in an education year: an education cost and what is paid of it.</summary>
-    public class BillVM
-    {
-        public int EducationCostId { get; set; }
-        public string EducationCostName { get; set; }
-        public decimal Amount { get; set; }
-        public decimal Paid { get; set; }
-        public decimal Remaining => Amount - Paid;
-        public DateTime DueDate { get; set; }
-        public bool IsOverdue => Remaining > 0 && DueDate < DateTime.Today;
+namespace ClassLibrary.Service.Models;
 
-        /// <summary>
-        /// Every active cost of the year for all class levels or the student's class level there, optional
-        /// ones only where the student is registered; paid counts the payments that are not cancelled.
-        /// </summary>
-        public static List<BillVM> Load(DatabaseContext db, int studentId, int educationYearId)
-        {
-            var classLevelIds = db.Enrollments.Where(e => e.StudentId == studentId && e.ClassGroup.EducationYearId == educationYearId).Select(e => e.ClassGroup.ClassLevelId).ToList();
-            var registeredIds = db.EducationCostOptionalRegistrations.Where(r => r.StudentId == studentId).Select(r => r.EducationCostId).ToList();
-            return db.EducationCosts
-                .Where(c => c.EducationYearId == educationYearId && c.IsActive
-                    && (c.ClassLevelId == null || classLevelIds.Contains(c.ClassLevelId.Value))
-                    && (!c.IsOptional || registeredIds.Contains(c.EducationCostId)))
-                .OrderBy(c => c.DueDate).ThenBy(c => c.EducationCostId)
-                .Select(c => new BillVM
-                {
-                    EducationCostId = c.EducationCostId,
-                    EducationCostName = c.Name,
-                    Amount = c.Amount,
-                    DueDate = c.DueDate,
-                    Paid = db.PaymentDetails.Where(d => d.EducationCostId == c.EducationCostId && d.Payment.StudentId == studentId && !d.Payment.IsCancelled).Sum(d => (decimal?)d.Amount) ?? 0
-                })
-                .ToList();
-        }
+/// <summary>One bill of a student in an education year: an education cost and what is paid of it.</summary>
+public class BillVM
+{
+    public int EducationCostId { get; set; }
+    public string EducationCostName { get; set; }
+    public decimal Amount { get; set; }
+    public decimal Paid { get; set; }
+    public decimal Remaining => Amount - Paid;
+    public DateTime DueDate { get; set; }
+    public bool IsOverdue => Remaining > 0 && DueDate < DateTime.Today;
+
+    /// <summary>
+    /// Every active cost of the year for all class levels or the student's class level there, optional
+    /// ones only where the student is registered; paid counts the payments that are not cancelled.
+    /// </summary>
+    public static List<BillVM> Load(DatabaseContext db, int studentId, int educationYearId)
+    {
+        var classLevelIds = db.Enrollments.Where(e => e.StudentId == studentId && e.ClassGroup.EducationYearId == educationYearId).Select(e => e.ClassGroup.ClassLevelId).ToList();
+        var registeredIds = db.EducationCostOptionalRegistrations.Where(r => r.StudentId == studentId).Select(r => r.EducationCostId).ToList();
+        return db.EducationCosts
+            .Where(c => c.EducationYearId == educationYearId && c.IsActive
+                && (c.ClassLevelId == null || classLevelIds.Contains(c.ClassLevelId.Value))
+                && (!c.IsOptional || registeredIds.Contains(c.EducationCostId)))
+            .OrderBy(c => c.DueDate).ThenBy(c => c.EducationCostId)
+            .Select(c => new BillVM
+            {
+                EducationCostId = c.EducationCostId,
+                EducationCostName = c.Name,
+                Amount = c.Amount,
+                DueDate = c.DueDate,
+                Paid = db.PaymentDetails.Where(d => d.EducationCostId == c.EducationCostId && d.Payment.StudentId == studentId && !d.Payment.IsCancelled).Sum(d => (decimal?)d.Amount) ?? 0
+            })
+            .ToList();
     }
 }

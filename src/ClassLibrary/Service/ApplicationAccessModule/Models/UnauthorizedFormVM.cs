@@ -1,13 +1,12 @@
 using System.Collections.Generic;
 using ClassLibrary.Entities.Models;
 
-namespace ClassLibrary.Service.ApplicationAccessModule.Models
-{
-    public class UnauthorizedFormVM
-    {
-        public ModuleEnum Module { get; set; }
+namespace ClassLibrary.Service.ApplicationAccessModule.Models;
 
-        /// <summary>The active users who hold Module.</summary>
-        public List<User> Users { get; set; } = new List<User>();
-    }
+public class UnauthorizedFormVM
+{
+    public ModuleEnum Module { get; set; }
+
+    /// <summary>The active users who hold Module.</summary>
+    public List<User> Users { get; set; } = new List<User>();
 }

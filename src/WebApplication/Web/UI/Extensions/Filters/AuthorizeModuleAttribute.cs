@@ -22,12 +22,10 @@ namespace WebApplication.Web.UI.Controllers
                 return;
             }
             string email = filterContext.HttpContext.User.Identity.Name;
-            using (var db = new DatabaseContext())
+            using var db = new DatabaseContext();
+            if (!db.Users.Any(u => u.Email == email && u.IsActive && u.UserModules.Any(m => m.Module == Module)))
             {
-                if (!db.Users.Any(u => u.Email == email && u.IsActive && u.UserModules.Any(m => m.Module == Module)))
-                {
-                    filterContext.Result = new RedirectToRouteResult(new RouteValueDictionary(new { controller = "ApplicationAccess", action = "Unauthorized", Module }));
-                }
+                filterContext.Result = new RedirectToRouteResult(new RouteValueDictionary(new { controller = "ApplicationAccess", action = "Unauthorized", Module }));
             }
         }
     }
