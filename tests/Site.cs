@@ -51,6 +51,29 @@ public class Site
         return command.ExecuteScalar();
     }
 
+    /// <summary>Inserts a row (columns comma-separated, values as parameters) and returns its id.</summary>
+    public static int Add(string table, string columns, params object[] values) =>
+        (int)Sql($"INSERT INTO \"{table}\" (\"{columns.Replace(",", "\",\"")}\") VALUES ({string.Join(",", values.Select((v, i) => "@p" + i))}) RETURNING *", values);
+
+    /// <summary>A school (class levels VII, VIII), its active year 2026/2027 with group VII-A, and an active student of the
+    /// school (NIS and name: a unique text) not placed in a group yet.</summary>
+    public static (int School, int Level, int Year, int Group, int Student, string Nis) NewYear()
+    {
+        var level = Add("EducationalLevels", "Name", "SMP");
+        var branch = Add("InstitutionBranches", "InstitutionId,Name,IsActive", Sql("SELECT MIN(\"InstitutionId\") FROM \"Institutions\""), "Cabang", true);
+        var school = Add("Schools", "InstitutionBranchId,EducationalLevelId,Name,IsActive", branch, level, "SMP", true);
+        var classLevel = Add("ClassLevels", "EducationalLevelId,ClassLevelOrder,Name", level, 1, "VII");
+        Add("ClassLevels", "EducationalLevelId,ClassLevelOrder,Name", level, 2, "VIII");
+        var year = Add("EducationYears", "SchoolId,Name,IsActive", school, "2026/2027", true);
+        var nis = Unique("N");
+        return (school, classLevel, year, Add("ClassGroups", "EducationYearId,ClassLevelId,Name", year, classLevel, "VII-A"), Add("Students", "IdentificationNumber,Name,SchoolId,IsActive", nis, nis, school, true), nis);
+    }
+
+    /// <summary>Posts the last page's hidden and text fields as they are, with the given ones set.</summary>
+    public Task<string> Submit(string path, params (string Name, string Value)[] set) =>
+        Post(path, Regex.Matches(Html, "name=\"([^\"]+)\" type=\"(?:hidden|text)\" value=\"([^\"]*)\"")
+            .Select(m => (m.Groups[1].Value, m.Groups[2].Value)).Where(f => !set.Any(s => s.Name == f.Item1)).Concat(set).ToArray());
+
     /// <summary>A text no other test run uses, for names and numbers.</summary>
     public static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N")[..8];
 }
