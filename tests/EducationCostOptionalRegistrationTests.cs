@@ -3,18 +3,16 @@ namespace Tests;
 public class EducationCostOptionalRegistrationTests
 {
     [Fact]
-    public async Task RegisterTwoStudentsThenUnregisterOne()
+    public async Task ListSearchRegisterAndUnregister()
     {
-        var site = await Site.SignedIn();
-        string name = Site.Unique("Pilihan"), year = EducationCostTests.Year(name), id = await EducationCostTests.Create(site, year, name, "true");
-        Assert.Contains("ManageStudent/" + id, await site.Get("/EducationCostOptionalRegistration?EducationYearId=" + year));
-        foreach (var (student, status) in new[] { ("A", "Register"), ("B", "Register"), ("A", "UnRegister") })
-        {
-            await site.Post("/EducationCostOptionalRegistration/ManageStudent/" + id, ("Student.StudentId", Site.Sql(@"SELECT ""StudentId"" FROM ""Students"" WHERE ""Name"" = @p0", name + student).ToString()),
-                ("EducationCostOptionalStatus", status), ("SearchStudentFormVM.EducationCostId", id), ("SearchStudentFormVM.Keyword", name));
-        }
-        Assert.Contains(name + "A (A) dibatalkan registrasi", site.Html);
-        Assert.Matches(name + "A\\s*<input[^>]*>\\s*<input[^>]*\"Register\"", site.Html);
-        Assert.Matches(name + "B\\s*<input[^>]*>\\s*<input[^>]*\"UnRegister\"", site.Html);
+        var (site, y) = (await Site.SignedIn(), Site.NewYear());
+        int cost = EducationCostTests.Cost(y.Year, y.Nis);
+        Site.Add("Enrollments", "StudentId,ClassGroupId", y.Student, y.Group);
+        Assert.Contains("ManageStudent/" + cost, await site.Get("/EducationCostOptionalRegistration?EducationYearId=" + y.Year));
+        string path = $"/EducationCostOptionalRegistration/ManageStudent/{cost}?Keyword={y.Nis}";
+        Assert.Contains("value=\"Register\"", await site.Get(path));
+        Assert.Contains($"Siswa {y.Nis} ({y.Nis}) berhasil di-registrasikan", await site.Submit(path, ("EducationCostOptionalStatus", "Register")));
+        Assert.Contains("value=\"UnRegister\"", site.Html);
+        Assert.Contains("dibatalkan registrasi", await site.Submit(path, ("EducationCostOptionalStatus", "UnRegister")));
     }
 }

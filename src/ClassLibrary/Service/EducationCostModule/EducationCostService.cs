@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using ClassLibrary.Entities.DataAccessLayer;
 using ClassLibrary.Entities.Models;
@@ -9,25 +8,12 @@ namespace ClassLibrary.Service.EducationCostModule;
 
 public class EducationCostService
 {
-    public static Dictionary<int, string> EducationYears(bool activeOnly)
-    {
-        using var db = new DatabaseContext();
-        return db.EducationYears.Where(y => y.IsActive || !activeOnly).Select(y => new { y.EducationYearId, Name = y.School.Name + " " + y.Name })
-            .OrderBy(y => y.Name).ToDictionary(y => y.EducationYearId, y => y.Name);
-    }
-
-    public static Dictionary<int, string> ClassLevels(int? educationYearId)
-    {
-        using var db = new DatabaseContext();
-        return db.ClassLevels.Where(l => db.EducationYears.Any(y => y.EducationYearId == educationYearId && y.School.EducationalLevelId == l.EducationalLevelId))
-            .OrderBy(l => l.ClassLevelOrder).ToDictionary(l => l.ClassLevelId, l => l.Name);
-    }
-
     public EducationCostSearchFormVM GetEducationCost(EducationCostSearchFormVM model)
     {
-        model.EducationYears = EducationYears(false);
         using var db = new DatabaseContext();
-        model.EducationCosts = db.EducationCosts.Include(c => c.ClassLevel).Where(c => c.EducationYearId == model.EducationYearId).OrderBy(c => c.DueDate).ToList();
+        model.EducationYears = db.EducationYears.Include(y => y.School).ToDictionary(y => y.EducationYearId, y => y.School.Name + " " + y.Name);
+        model.EducationCosts = db.EducationCosts.Include(c => c.ClassLevel).Where(c => c.EducationYearId == model.EducationYearId && (!model.OptionalOnly || c.IsOptional && c.IsActive))
+            .OrderBy(c => c.DueDate).ToList();
         return model;
     }
 
@@ -43,8 +29,8 @@ public class EducationCostService
     public EducationCostEditFormVM LoadEditForm(int id)
     {
         using var db = new DatabaseContext();
-        var cost = db.EducationCosts.Find(id);
-        return new EducationCostEditFormVM { EducationCostId = id, Name = cost.Name, Amount = cost.Amount, DueDate = cost.DueDate, IsOptional = cost.IsOptional, IsUsed = IsUsed(db, id) };
+        return db.EducationCosts.Where(c => c.EducationCostId == id).Select(c => new EducationCostEditFormVM { EducationCostId = id, Name = c.Name, Amount = c.Amount, DueDate = c.DueDate,
+            IsOptional = c.IsOptional, IsUsed = db.PaymentDetails.Any(d => d.EducationCostId == id) || db.EducationCostOptionalRegistrations.Any(r => r.EducationCostId == id) }).Single();
     }
 
     public void EditSave(EducationCostEditFormVM model)
@@ -56,20 +42,11 @@ public class EducationCostService
 
     public void DeleteEducationCost(EducationCostEditFormVM model)
     {
+        model.IsUsed = LoadEditForm(model.EducationCostId).IsUsed;
         using var db = new DatabaseContext();
         var cost = db.EducationCosts.Find(model.EducationCostId);
-        model.IsUsed = IsUsed(db, cost.EducationCostId);
-        if (model.IsDeletable())
-        {
-            db.Remove(cost);
-        }
-        else
-        {
-            cost.IsActive = false;
-        }
+        cost.IsActive = false;
+        db.Entry(cost).State = model.IsDeletable() ? EntityState.Deleted : EntityState.Modified;
         db.SaveChanges();
     }
-
-    private static bool IsUsed(DatabaseContext db, int id) =>
-        db.PaymentDetails.Any(d => d.EducationCostId == id) || db.EducationCostOptionalRegistrations.Any(r => r.EducationCostId == id);
 }

@@ -6,23 +6,15 @@ using ClassLibrary.Service.EducationCostOptionalRegistrationModule.Models;
 
 namespace ClassLibrary.Service.EducationCostOptionalRegistrationModule;
 
-public class EducationCostOptionalRegistrationService
+/// <summary>GetEducationCost (inherited) lists the active optional costs, as the search form asks.</summary>
+public class EducationCostOptionalRegistrationService : EducationCostService
 {
-    public EducationCostOptionalRegistrationSearchFormVM GetEducationCost(EducationCostOptionalRegistrationSearchFormVM model)
-    {
-        new EducationCostService().GetEducationCost(model);
-        model.EducationCosts.RemoveAll(c => !c.IsOptional || !c.IsActive);
-        return model;
-    }
-
     public EducationCostOptionalSearchStudentFormVM LoadSearchStudentForm(EducationCostOptionalSearchStudentFormVM model)
     {
-        string keyword = (model.Keyword ?? "").ToLower();
         using var db = new DatabaseContext();
         var cost = model.EducationCost = db.EducationCosts.Find(model.EducationCostId);
-        model.Students = db.Enrollments
-            .Where(e => e.ClassGroup.EducationYearId == cost.EducationYearId && (cost.ClassLevelId == null || e.ClassGroup.ClassLevelId == cost.ClassLevelId)
-                && e.Student.IsActive && (e.Student.IdentificationNumber.ToLower().Contains(keyword) || e.Student.Name.ToLower().Contains(keyword)))
+        model.Students = db.Enrollments.Where(e => e.ClassGroup.EducationYearId == cost.EducationYearId && (cost.ClassLevelId ?? e.ClassGroup.ClassLevelId) == e.ClassGroup.ClassLevelId
+                && e.Student.IsActive && (e.Student.IdentificationNumber + " " + e.Student.Name).ToLower().Contains((model.Keyword ?? "").ToLower()))
             .Select(e => e.Student).Distinct().OrderBy(s => s.Name).ToList();
         model.RegisteredIds = db.EducationCostOptionalRegistrations.Where(r => r.EducationCostId == cost.EducationCostId).Select(r => r.StudentId).ToList();
         return model;
@@ -32,6 +24,7 @@ public class EducationCostOptionalRegistrationService
     {
         using var db = new DatabaseContext();
         model.Student = db.Students.Find(model.Student.StudentId);
+        model.SearchStudentFormVM.EducationCostId = model.EducationCostId;
         db.RemoveRange(db.EducationCostOptionalRegistrations.Where(r => r.EducationCostId == model.EducationCostId && r.StudentId == model.Student.StudentId));
         if (model.EducationCostOptionalStatus == EducationCostOptionalStatusEnum.Register)
         {

@@ -1,29 +1,26 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
+using System.Linq;
+using ClassLibrary.Entities.DataAccessLayer;
 using ClassLibrary.Entities.Models;
-using ClassLibrary.Service.Models;
+using ClassLibrary.Service.EducationYearModule;
 
 namespace ClassLibrary.Service.EducationCostModule.Models;
 
-public enum EducationCostSubmitEnum
-{
-    [Display(Name = "Simpan")] Save,
-    [Display(Name = "Muat Ulang")] Reload,
-    Edit,
-    [Display(Name = "Hapus")] Delete,
-    [Display(Name = "Nonaktifkan")] Deactivate
-}
-
-public class EducationCostSearchFormVM : BaseFormVM
+public class EducationCostSearchFormVM
 {
     public int? EducationYearId { get; set; }
     public Dictionary<int, string> EducationYears { get; set; }
     public List<EducationCost> EducationCosts { get; set; }
+    public virtual bool OptionalOnly => false;
 }
 
-public abstract class EducationCostFormVM : BaseFormVM
+public class EducationCostEditFormVM
 {
+    [ScaffoldColumn(false)]
+    public int EducationCostId { get; set; }
+
     [Display(Name = "Nama"), Required(ErrorMessage = "Nama harus diisi")]
     public string Name { get; set; }
 
@@ -31,14 +28,18 @@ public abstract class EducationCostFormVM : BaseFormVM
     public decimal Amount { get; set; }
 
     [Display(Name = "Jatuh Tempo"), Required(ErrorMessage = "Jatuh tempo harus diisi"), DataType(DataType.Date)]
-    [DisplayFormat(DataFormatString = "{0:yyyy-MM-dd}", ApplyFormatInEditMode = true)]
     public DateTime DueDate { get; set; } = DateTime.Today;
 
     [Display(Name = "Biaya Pilihan")]
     public bool IsOptional { get; set; }
+
+    [ScaffoldColumn(false)]
+    public bool IsUsed { get; set; }
+
+    public bool IsDeletable() => !IsUsed;
 }
 
-public class EducationCostCreateFormVM : EducationCostFormVM
+public class EducationCostCreateFormVM : EducationCostEditFormVM
 {
     [ScaffoldColumn(false), Required(ErrorMessage = "Tahun ajaran harus diisi")]
     public int? EducationYearId { get; set; }
@@ -46,18 +47,12 @@ public class EducationCostCreateFormVM : EducationCostFormVM
     [ScaffoldColumn(false)]
     public int? ClassLevelId { get; set; }
 
-    public Dictionary<int, string> EducationYearList() => EducationCostService.EducationYears(true);
+    public Dictionary<int, string> EducationYearList() => Choices.EducationYears();
 
-    public Dictionary<int, string> ClassLevelList() => EducationCostService.ClassLevels(EducationYearId);
-}
-
-public class EducationCostEditFormVM : EducationCostFormVM
-{
-    [ScaffoldColumn(false)]
-    public int EducationCostId { get; set; }
-
-    [ScaffoldColumn(false)]
-    public bool IsUsed { get; set; }
-
-    public bool IsDeletable() => !IsUsed;
+    public Dictionary<int, string> ClassLevelList()
+    {
+        using var db = new DatabaseContext();
+        return db.EducationYears.Where(y => y.EducationYearId == EducationYearId).SelectMany(y => y.School.EducationalLevel.ClassLevels)
+            .OrderBy(l => l.ClassLevelOrder).ToDictionary(l => l.ClassLevelId, l => l.Name);
+    }
 }

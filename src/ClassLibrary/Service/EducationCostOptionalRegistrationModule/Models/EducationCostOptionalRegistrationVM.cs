@@ -14,6 +14,7 @@ public enum EducationCostOptionalStatusEnum
 
 public class EducationCostOptionalRegistrationSearchFormVM : EducationCostSearchFormVM
 {
+    public override bool OptionalOnly => true;
 }
 
 public class EducationCostOptionalSearchStudentFormVM : BaseFormVM
@@ -25,7 +26,7 @@ public class EducationCostOptionalSearchStudentFormVM : BaseFormVM
     public List<int> RegisteredIds { get; set; }
 }
 
-public class EducationCostOptionalRegisterUnRegisterFormVM : BaseFormVM
+public class EducationCostOptionalRegisterUnRegisterFormVM
 {
     public int EducationCostId { get; set; }
     public EducationCostOptionalStatusEnum EducationCostOptionalStatus { get; set; }
