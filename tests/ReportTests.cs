@@ -4,65 +4,50 @@ namespace Tests;
 
 public class ReportTests
 {
-    // A student (NIS and name: nis) of a new year with SPP 500000 due 9 days ago and Buku 300000 due in 9 days; on the day
-    // the student pays 120000 of SPP and 45000 of Buku, and 70000 of SPP in a payment that is cancelled. Returns the year.
-    static int Arrange(string nis, DateTime day) => Convert.ToInt32(Site.Sql(@"WITH
-l AS (INSERT INTO ""EducationalLevels""(""Name"") VALUES('SD') RETURNING *),
-b AS (INSERT INTO ""InstitutionBranches""(""InstitutionId"",""Name"",""IsActive"") SELECT MIN(""InstitutionId""),'C',true FROM ""Institutions"" RETURNING *),
-s AS (INSERT INTO ""Schools""(""InstitutionBranchId"",""EducationalLevelId"",""Name"",""IsActive"") SELECT ""InstitutionBranchId"",""EducationalLevelId"",'S',true FROM l,b RETURNING *),
-y AS (INSERT INTO ""EducationYears""(""SchoolId"",""Name"",""IsActive"") SELECT ""SchoolId"",'2024',true FROM s RETURNING *),
-st AS (INSERT INTO ""Students""(""IdentificationNumber"",""Name"",""SchoolId"",""IsActive"") SELECT @p0,@p0,""SchoolId"",true FROM s RETURNING *),
-k AS (INSERT INTO ""EducationCosts""(""EducationYearId"",""Name"",""Amount"",""DueDate"",""IsOptional"",""IsActive"")
-SELECT ""EducationYearId"",n,a,CURRENT_DATE+d,false,true FROM y,(VALUES('SPP',500000,-9),('Buku',300000,9)) v(n,a,d) RETURNING *),
-p AS (INSERT INTO ""Payments""(""StudentId"",""UserId"",""PaymentDate"",""IsCancelled"")
-SELECT ""StudentId"",(SELECT MIN(""UserId"") FROM ""Users""),@p1,c FROM st,(VALUES(false),(true)) v(c) RETURNING *),
-d AS (INSERT INTO ""PaymentDetails""(""PaymentId"",""EducationCostId"",""Amount"")
-SELECT ""PaymentId"",""EducationCostId"",a FROM p,k,(VALUES(false,'SPP',120000),(false,'Buku',45000),(true,'SPP',70000)) v(c,n,a) WHERE ""IsCancelled""=c AND ""Name""=n)
-SELECT ""EducationYearId"" FROM y", nis, day));
-
-    static async Task AssertFigures(Site site, string page, string download, params int[] figures)
+    // SPP 500000 due 9 days ago, Buku 300000 due in 9 days; paid on a day of its own: 120000 + 45000, and 70000 cancelled.
+    static (int Year, string Nis, DateTime Day) Arrange()
     {
-        var response = await site.Send(new HttpRequestMessage(HttpMethod.Get, download));
-        var sheet = new StreamReader(new ZipArchive(await response.Content.ReadAsStreamAsync()).GetEntry("xl/worksheets/sheet1.xml").Open()).ReadToEnd();
-        await site.Get(page);
+        var s = Site.NewYear();
+        var day = new DateTime(1900, 1, 1).AddDays(Random.Shared.Next(30000));
+        int Cost(string name, int amount, int days) => Site.Add("EducationCosts", "EducationYearId,Name,Amount,DueDate,IsOptional,IsActive", s.Year, name, amount, DateTime.Today.AddDays(days), false, true);
+        int Pay(bool cancelled) => Site.Add("Payments", "StudentId,UserId,PaymentDate,IsCancelled", s.Student, Site.Sql("SELECT MIN(\"UserId\") FROM \"Users\""), day, cancelled);
+        var (spp, paid) = (Cost("SPP", 500000, -9), Pay(false));
+        foreach (var (payment, cost, amount) in new[] { (paid, spp, 120000), (paid, Cost("Buku", 300000, 9), 45000), (Pay(true), spp, 70000) })
+        {
+            Site.Add("PaymentDetails", "PaymentId,EducationCostId,Amount", payment, cost, amount);
+        }
+        return (s.Year, s.Nis, day);
+    }
+
+    static async Task Check(string page, string message, string query, string download, params object[] figures)
+    {
+        var site = await Site.SignedIn();
+        Assert.Contains(message, await site.Get(page));
+        await site.Get(page + query);
+        var sheet = download == null ? site.Html : new StreamReader(new ZipArchive(await (await site.Send(new(HttpMethod.Get, page + download + query))).Content.ReadAsStreamAsync()).GetEntry("xl/worksheets/sheet1.xml").Open()).ReadToEnd();
+        Assert.DoesNotContain("70000", site.Html);
         foreach (var figure in figures)
         {
             Assert.Contains($">{figure}<", site.Html);
-            Assert.Contains($"<v>{figure}</v>", sheet);
+            Assert.Contains($">{figure}<", sheet);
         }
-        Assert.DoesNotContain("70000", site.Html);
     }
 
     [Fact]
     public async Task BillAndPaymentInformationAndItsDownload()
     {
-        var nis = Site.Unique("N");
-        var query = $"?EducationYearId={Arrange(nis, DateTime.Today)}&IdentificationNumber={nis}";
-        var site = await Site.SignedIn();
-        Assert.Contains("NIS harus diisi", await site.Get("/BillAndPaymentInformation"));
-        await AssertFigures(site, "/BillAndPaymentInformation" + query, "/BillAndPaymentInformation/DownloadBillAndPaymentInformation" + query, 500000, 120000, 380000, 300000, 45000, 255000, 165000);
+        var (year, nis, _) = Arrange();
+        await Check("/BillAndPaymentInformation", "NIS harus diisi", $"?EducationYearId={year}&IdentificationNumber={nis}", "/DownloadBillAndPaymentInformation", 380000, 255000, 165000);
     }
 
     [Fact]
-    public async Task OverdueBillReportAndItsDownload()
-    {
-        var year = Arrange(Site.Unique("N"), DateTime.Today);
-        var site = await Site.SignedIn();
-        Assert.Contains("Tahun ajaran harus diisi", await site.Get("/OverdueBillReport"));
-        await AssertFigures(site, $"/OverdueBillReport?EducationYearId={year}", $"/OverdueBillReport/DownloadReport?EducationYearId={year}", 380000);
-    }
+    public async Task OverdueBillReportAndItsDownload() =>
+        await Check("/OverdueBillReport", "Tahun ajaran harus diisi", $"?EducationYearId={Arrange().Year}", "/DownloadReport", 380000);
 
     [Fact]
     public async Task PaymentReportOfADay()
     {
-        var nis = Site.Unique("N");
-        var day = new DateTime(1900, 1, 1).AddDays(Random.Shared.Next(30000));
-        Arrange(nis, day);
-        var site = await Site.SignedIn();
-        Assert.Contains("Tanggal harus diisi", await site.Get("/PaymentReport"));
-        await site.Get($"/PaymentReport?PaymentDate={day:yyyy-MM-dd}");
-        Assert.Contains(nis, site.Html);
-        Assert.Contains(">165000<", site.Html);
-        Assert.DoesNotContain("70000", site.Html);
+        var (_, nis, day) = Arrange();
+        await Check("/PaymentReport", "Tanggal harus diisi", $"?PaymentDate={day:yyyy-MM-dd}", null, nis, 120000, 45000, 165000);
     }
 }

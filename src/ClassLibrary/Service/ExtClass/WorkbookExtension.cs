@@ -2,17 +2,14 @@ using System.Collections.Generic;
 using System.IO;
 using OfficeOpenXml;
 
-namespace ClassLibrary.Service.ExtClass
+namespace ClassLibrary.Service.ExtClass;
+
+public static class WorkbookExtension
 {
-    public static class WorkbookExtension
+    public static MemoryStream ToWorkbook(this IEnumerable<object[]> rows, string sheetName)
     {
-        public static MemoryStream ToWorkbook(this IEnumerable<object[]> rows, string sheetName)
-        {
-            using (var package = new ExcelPackage())
-            {
-                package.Workbook.Worksheets.Add(sheetName).Cells["A1"].LoadFromArrays(rows);
-                return new MemoryStream(package.GetAsByteArray());
-            }
-        }
+        using var package = new ExcelPackage();
+        package.Workbook.Worksheets.Add(sheetName).Cells["A1"].LoadFromArrays(rows);
+        return new MemoryStream(package.GetAsByteArray());
     }
 }

@@ -6,32 +6,32 @@ using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.Models;
 using ClassLibrary.Service.OverdueBillReportModule.Models;
 
-namespace ClassLibrary.Service.BillAndPaymentInformationModule.Models
+namespace ClassLibrary.Service.BillAndPaymentInformationModule.Models;
+
+public class BillAndPaymentInformationSearchFormVM : EducationYearSearchFormVM, IValidatableObject
 {
-    public class BillAndPaymentInformationSearchFormVM : EducationYearSearchFormVM, IValidatableObject
+    [Required(ErrorMessage = "NIS harus diisi")]
+    public string IdentificationNumber { get; set; }
+
+    public Student Student { get; set; }
+    public List<BillVM> Bills { get; set; } = new();
+    public List<Payment> Payments { get; set; } = new();
+
+    public IEnumerable<object[]> Rows => Bills.Select(b => new object[] { b.EducationCostName, b.Amount, b.Paid, b.Remaining })
+        .Prepend(new object[] { IdentificationNumber + " " + Student?.Name, "Jumlah", "Dibayar", "Sisa" })
+        .Concat(Payments.Select(p => new object[] { "Pembayaran " + p.PaymentDate.ToString("dd-MM-yyyy"), p.PaymentDetails.Sum(d => d.Amount) }));
+
+    public Student FindStudent()
     {
-        [Required(ErrorMessage = "NIS harus diisi")]
-        public string IdentificationNumber { get; set; }
+        using var db = new DatabaseContext();
+        return db.Students.FirstOrDefault(s => s.IdentificationNumber == IdentificationNumber && db.EducationYears.Any(y => y.EducationYearId == EducationYearId && y.SchoolId == s.SchoolId));
+    }
 
-        public Student Student { get; set; }
-        public List<BillVM> Bills { get; set; } = new List<BillVM>();
-        public List<Payment> Payments { get; set; } = new List<Payment>();
-
-        public Student FindStudent(DatabaseContext db)
+    public IEnumerable<ValidationResult> Validate(ValidationContext validationContext)
+    {
+        if (FindStudent() == null)
         {
-            return db.Students.FirstOrDefault(s => s.IdentificationNumber == IdentificationNumber
-                && db.EducationYears.Any(y => y.EducationYearId == EducationYearId && y.SchoolId == s.SchoolId));
-        }
-
-        public IEnumerable<ValidationResult> Validate(ValidationContext validationContext)
-        {
-            using (var db = new DatabaseContext())
-            {
-                if (FindStudent(db) == null)
-                {
-                    yield return new ValidationResult("Siswa tidak ditemukan di sekolah tahun ajaran ini");
-                }
-            }
+            yield return new ValidationResult("Siswa tidak ditemukan di sekolah tahun ajaran ini");
         }
     }
 }

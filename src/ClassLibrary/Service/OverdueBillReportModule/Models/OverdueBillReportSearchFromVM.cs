@@ -3,37 +3,29 @@ using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using ClassLibrary.Entities.DataAccessLayer;
 using ClassLibrary.Entities.Models;
-using ClassLibrary.Service.Models;
 using Microsoft.EntityFrameworkCore;
 
-namespace ClassLibrary.Service.OverdueBillReportModule.Models
-{
-    public class EducationYearSearchFormVM : BaseFormVM
-    {
-        [Required(ErrorMessage = "Tahun ajaran harus diisi")]
-        public int? EducationYearId { get; set; }
+namespace ClassLibrary.Service.OverdueBillReportModule.Models;
 
-        public Dictionary<int, string> EducationYears
+public class EducationYearSearchFormVM
+{
+    [Required(ErrorMessage = "Tahun ajaran harus diisi")]
+    public int? EducationYearId { get; set; }
+
+    public Dictionary<int, string> EducationYears
+    {
+        get
         {
-            get
-            {
-                using (var db = new DatabaseContext())
-                {
-                    return db.EducationYears.Include(y => y.School).ToDictionary(y => y.EducationYearId, y => y.School.Name + " - " + y.Name);
-                }
-            }
+            using var db = new DatabaseContext();
+            return db.EducationYears.Include(y => y.School).ToDictionary(y => y.EducationYearId, y => y.School.Name + " - " + y.Name);
         }
     }
+}
 
-    public class OverdueBillReportSearchFromVM : EducationYearSearchFormVM
-    {
-        public List<OverdueStudentVM> Students { get; set; } = new List<OverdueStudentVM>();
-        public decimal Total => Students.Sum(s => s.Overdue);
-    }
+public class OverdueBillReportSearchFromVM : EducationYearSearchFormVM
+{
+    public List<(Student Student, decimal Overdue)> Students { get; set; } = new();
 
-    public class OverdueStudentVM
-    {
-        public Student Student { get; set; }
-        public decimal Overdue { get; set; }
-    }
+    public IEnumerable<object[]> Rows => Students.Select(s => new object[] { s.Student.IdentificationNumber, s.Student.Name, s.Overdue })
+        .Prepend(new object[] { "NIS", "Nama", "Tunggakan" }).Append(new object[] { "Total", "", Students.Sum(s => s.Overdue) });
 }
