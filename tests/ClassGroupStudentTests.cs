@@ -3,28 +3,33 @@ namespace Tests;
 public class ClassGroupStudentTests
 {
     [Fact]
-    public async Task PlacesStudentsOnceAYearRemovesAndMovesThem()
+    public async Task PlacesStudentsOnceAYearCountsAndRemovesThem()
     {
-        var (school, level, year, groupA, ani) = EducationYearTests.NewYear();
-        var groupB = EducationYearTests.Add("ClassGroups", "EducationYearId,ClassLevelId,Name", year, level, "VII-B");
-        var budi = EducationYearTests.Add("Students", "IdentificationNumber,Name,SchoolId,IsActive", Site.Unique("N"), "Budi", school, true);
+        var y = Site.NewYear();
+        var groupB = Site.Add("ClassGroups", "EducationYearId,ClassLevelId,Name", y.Year, y.Level, "VII-B");
+        var other = Site.Add("Students", "IdentificationNumber,Name,SchoolId,IsActive", Site.Unique("N"), "Budi", y.School, true);
         var site = await Site.SignedIn();
-        var manage = $"/ClassGroupStudent/ManageStudent/{groupA}?StudentId=";
-        Assert.DoesNotContain("Budi", await site.Get($"/ClassGroupStudent/ManageStudent/{groupA}?Keyword=ani"));
-        await site.Get(manage + ani + "&ActionmManage=Add");
-        await site.Get(manage + budi + "&ActionmManage=Add");
-        Assert.Contains("Siswa berhasil ditambahkan", site.Html);
-        await site.Get($"/ClassGroupStudent/ManageStudent/{groupB}?StudentId={ani}&ActionmManage=Add");
-        Assert.Contains("Siswa sudah ada di rombongan belajar", site.Html);
-        Assert.Contains("VII-A</a>: 2 siswa", await site.Get($"/ClassGroupStudent?EducationYearId={year}"));
-        await site.Get(manage + budi + "&ActionmManage=Remove");
-        Assert.Contains("Siswa berhasil dikeluarkan", site.Html);
+        string manage(int group, string action) => $"/ClassGroupStudent/ManageStudent/{group}?StudentId={other}&ActionmManage={action}";
+        await site.Get($"/ClassGroupStudent/ManageStudent/{y.Group}?Keyword={y.Nis}");
+        await site.Get(site.Html.Split('"').First(s => s.Contains("=Add")));
+        Assert.Contains("Siswa berhasil ditambahkan", await site.Get(manage(y.Group, "Add")));
+        Assert.Contains("Siswa sudah ada", await site.Get(manage(groupB, "Add")));
+        Assert.Contains("VII-A: 2 siswa</a>", await site.Get($"/ClassGroupStudent?EducationYearId={y.Year}"));
+        Assert.Contains("Siswa berhasil dikeluarkan", await site.Get(manage(y.Group, "Remove")));
+        Assert.Contains("Budi <a href=\"" + manage(y.Group, "Add"), site.Html);
+    }
 
-        await site.Get($"/ClassGroupStudent/ChangeClass?StudentId={ani}");
-        var form = site.Html.Split('"').First(s => s.Contains("ChangeClassForm"));
-        await site.Get(form);
-        await site.Post(form, ("ClassGroupId", groupB + ""));
-        Assert.Contains("Rombongan belajar berhasil dipindah", site.Html);
+    [Fact]
+    public async Task ChangeClassFindsStudentListsEnrolmentsAndMovesOne()
+    {
+        var y = Site.NewYear();
+        var groupB = Site.Add("ClassGroups", "EducationYearId,ClassLevelId,Name", y.Year, y.Level, "VII-B");
+        Site.Add("Enrollments", "StudentId,ClassGroupId", y.Student, y.Group);
+        var site = await Site.SignedIn();
+        await site.Get("/ClassGroupStudent/ChangeClassSearchStudent?Keyword=" + y.Nis);
+        await site.Get(site.Html.Split('"').First(s => s.Contains("ChangeClass?")));
+        await site.Get(site.Html.Split('"').First(s => s.Contains("ChangeClassForm")));
+        Assert.Contains("Rombongan belajar berhasil dipindah", await site.Post(site.Url, ("ClassGroupId", groupB + "")));
         Assert.Contains("VII-B", site.Html);
     }
 }

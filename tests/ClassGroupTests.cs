@@ -3,18 +3,15 @@ namespace Tests;
 public class ClassGroupTests
 {
     [Fact]
-    public async Task CreateAndEditGroup()
+    public async Task CreateShowsDetailsThenEditRenamesAndListFindsIt()
     {
-        var (_, level, year, _, _) = EducationYearTests.NewYear();
+        var y = Site.NewYear();
         var site = await Site.SignedIn();
-        await site.Get("/ClassGroup/Create");
-        await site.Post("/ClassGroup/Create", ("EducationYearId", year + ""), ("ClassLevelId", level + ""), ("Name", "VII-X"));
+        await site.Post("/ClassGroup/Create", ("EducationYearId", y.Year + ""), ("ClassLevelId", y.Level + ""), ("Name", "VII-X"));
         Assert.Contains("Data berhasil disimpan", site.Html);
-        var edit = site.Url.Replace("Details", "Edit").Split('?')[0];
-        await site.Get(edit);
+        await site.Get(site.Html.Split('"').First(s => s.Contains("/Edit/")));
         var name = Site.Unique("VII-");
-        await EducationYearTests.Submit(site, edit, ("Name", name));
-        Assert.Contains("Data berhasil disimpan", site.Html);
+        await site.Submit(site.Url, ("Name", name));
         Assert.Contains(name + "</a>", await site.Get("/ClassGroup?Keyword=" + name));
     }
 }

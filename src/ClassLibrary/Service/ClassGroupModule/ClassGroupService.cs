@@ -27,14 +27,14 @@ public class ClassGroupService
     public ClassGroupEditFormVM LoadEditForm(int id)
     {
         using var db = new DatabaseContext();
-        return new ClassGroupEditFormVM { ClassGroupId = id, Name = db.ClassGroups.Find(id).Name };
+        return new ClassGroupEditFormVM { Id = id, Name = db.ClassGroups.Find(id).Name };
     }
 
     public int EditSave(ClassGroupEditFormVM model)
     {
         using var db = new DatabaseContext();
-        db.ClassGroups.Find(model.ClassGroupId).Name = model.Name;
+        db.ClassGroups.Find(model.Id).Name = model.Name;
         db.SaveChanges();
-        return model.ClassGroupId;
+        return model.Id;
     }
 }

@@ -21,9 +21,9 @@ public class ClassGroupStudentService
     {
         using var db = new DatabaseContext();
         var group = db.ClassGroups.Include(g => g.EducationYear).First(g => g.ClassGroupId == model.ClassGroupId);
-        model.Students = db.Enrollments.Where(e => e.ClassGroup == group).Select(e => e.Student).ToList();
+        model.Students = db.Enrollments.Where(e => e.ClassGroupId == group.ClassGroupId).Select(e => e.Student).ToList();
         model.Candidates = db.Students.Where(s => s.SchoolId == group.EducationYear.SchoolId && s.IsActive && (s.IdentificationNumber + " " + s.Name).ToLower().Contains((model.Keyword ?? "").ToLower())
-            && !db.Enrollments.Any(e => e.Student == s && e.ClassGroup.EducationYearId == group.EducationYearId)).Take(100).ToList();
+            && !db.Enrollments.Any(e => e.StudentId == s.StudentId && e.ClassGroup.EducationYearId == group.EducationYearId)).Take(100).ToList();
         return model;
     }
 
@@ -55,10 +55,7 @@ public class ClassGroupStudentService
             .Where(e => e.StudentId == studentId && (educationYearId == 0 || e.ClassGroup.EducationYearId == educationYearId)).ToList();
     }
 
-    public ChangeClassFormVM LoadChangeClassForm(int studentId, int enrollmentId)
-    {
-        return new ChangeClassFormVM { EnrollmentId = enrollmentId };
-    }
+    public ChangeClassFormVM LoadChangeClassForm(int studentId, int enrollmentId) => new() { EnrollmentId = enrollmentId };
 
     public string ChangeClass(ChangeClassFormVM model)
     {

@@ -16,16 +16,16 @@ public class EducationYearService
         return model;
     }
 
-    /// <summary>First the class levels of the school, then default names (VII-A...) for the counts.</summary>
     public EducationYearCreateFromVM LoadCreateForm(EducationYearCreateFromVM model)
     {
         using var db = new DatabaseContext();
-        if (model.EducationYearCreateFromClassLevelCountVMs.Count == 0)
+        var rows = model.EducationYearCreateFromClassLevelCountVMs;
+        if (rows.Count == 0)
         {
-            model.EducationYearCreateFromClassLevelCountVMs = db.ClassLevels.Where(c => db.Schools.Any(s => s.SchoolId == model.SchoolId && s.EducationalLevelId == c.EducationalLevelId)).OrderBy(c => c.ClassLevelOrder)
-                .Select(c => new EducationYearCreateFromClassLevelCountVM { ClassLevelId = c.ClassLevelId, ClassLevelName = c.Name }).ToList();
+            rows.AddRange(db.Schools.Where(s => s.SchoolId == model.SchoolId).SelectMany(s => s.EducationalLevel.ClassLevels).OrderBy(c => c.ClassLevelOrder)
+                .Select(c => new ClassLevelCountVM { ClassLevelId = c.ClassLevelId, ClassLevelName = c.Name }));
         }
-        foreach (var row in model.EducationYearCreateFromClassLevelCountVMs)
+        foreach (var row in rows)
         {
             for (int i = row.ClassGroupNames.Count; i < row.ClassGroupCount; i++)
             {
@@ -39,10 +39,7 @@ public class EducationYearService
     {
         using var db = new DatabaseContext();
         var year = db.Add(new EducationYear { SchoolId = model.SchoolId.Value, Name = model.Name, IsActive = true }).Entity;
-        foreach (var row in model.EducationYearCreateFromClassLevelCountVMs)
-        {
-            db.AddRange(row.ClassGroupNames.Select(n => new ClassGroup { EducationYear = year, ClassLevelId = row.ClassLevelId, Name = n }));
-        }
+        db.AddRange(model.EducationYearCreateFromClassLevelCountVMs.SelectMany(r => r.ClassGroupNames.Select(n => new ClassGroup { EducationYear = year, ClassLevelId = r.ClassLevelId, Name = n })));
         db.SaveChanges();
         return year.EducationYearId;
     }
@@ -50,45 +47,42 @@ public class EducationYearService
     public EducationYearEditFromVM LoadEditForm(int id)
     {
         using var db = new DatabaseContext();
-        return new EducationYearEditFromVM { EducationYearId = id, Name = db.EducationYears.Find(id).Name };
+        return new EducationYearEditFromVM { Id = id, Name = db.EducationYears.Find(id).Name };
     }
 
     public int EditSave(EducationYearEditFromVM model)
     {
         using var db = new DatabaseContext();
-        db.EducationYears.Find(model.EducationYearId).Name = model.Name;
+        db.EducationYears.Find(model.Id).Name = model.Name;
         db.SaveChanges();
-        return model.EducationYearId;
+        return model.Id;
     }
 
     public EducationYearDetailFromVM LoadDetailForm(int id)
     {
         using var db = new DatabaseContext();
-        var year = db.EducationYears.Include(y => y.School).First(y => y.EducationYearId == id);
         return new EducationYearDetailFromVM
         {
             EducationYearId = id,
-            EducationYear = year,
+            EducationYear = db.EducationYears.Include(y => y.School.EducationalLevel.ClassLevels).First(y => y.EducationYearId == id),
             IsInUse = db.Enrollments.Any(e => e.ClassGroup.EducationYearId == id) || db.EducationCosts.Any(c => c.EducationYearId == id),
-            ClassLevels = db.ClassLevels.Where(c => c.EducationalLevelId == year.School.EducationalLevelId).OrderBy(c => c.ClassLevelOrder).ToList(),
             ClassGroups = db.ClassGroups.Where(g => g.EducationYearId == id).OrderBy(g => g.Name).ToList()
         };
     }
 
+    /// <summary>A year with enrolments or costs is deactivated, any other removed with its class groups.</summary>
     public DeleteInfoVM Delete(EducationYearDetailFromVM model)
     {
-        bool isInUse = LoadDetailForm(model.EducationYearId).IsInUse;
+        bool used = LoadDetailForm(model.EducationYearId).IsInUse;
         using var db = new DatabaseContext();
         var year = db.EducationYears.Find(model.EducationYearId);
-        if (isInUse)
+        year.IsActive = false;
+        if (!used)
         {
-            year.IsActive = false;
-            db.SaveChanges();
-            return new DeleteInfoVM { Message = "Tahun ajaran sudah dipakai, maka dinonaktifkan", Action = DeleteInfoAction.RedirectToDetails };
+            db.Remove(year);
         }
-        db.Remove(year);
         db.SaveChanges();
-        return new DeleteInfoVM { Message = "Data berhasil dihapus", Action = DeleteInfoAction.Delete };
+        return new DeleteInfoVM { Message = used ? "Tahun ajaran sudah dipakai, maka dinonaktifkan" : "Data berhasil dihapus", Action = used ? DeleteInfoAction.RedirectToDetails : DeleteInfoAction.Delete };
     }
 
     public EducationYearManageClassGroupFromVM LoadManageClassgroupForm(int educationYearId, int classLevelId)
@@ -103,6 +97,7 @@ public class EducationYearService
         };
     }
 
+    /// <summary>Adds new rows, renames the others, deletes the ones asked for unless they have students.</summary>
     public EducationYearManageClassGroupFromVM LoadManageClassgroupSave(EducationYearManageClassGroupFromVM model)
     {
         using var db = new DatabaseContext();

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using ClassLibrary.Entities.Models;
-using ClassLibrary.Service.EducationYearModule;
+using ClassLibrary.Service.EducationYearModule.Models;
 
 namespace ClassLibrary.Service.ClassGroupModule.Models;
 
@@ -11,26 +11,14 @@ public class ClassGroupSearchFormVM
     public List<ClassGroup> ClassGroups { get; set; }
 }
 
-public class ClassGroupCreateFormVM
+public class ClassGroupEditFormVM : NameFormVM
 {
-    [Required(ErrorMessage = "Tahun ajaran harus diisi")]
-    public int? EducationYearId { get; set; }
-
-    [Required(ErrorMessage = "Tingkat kelas harus diisi")]
-    public int? ClassLevelId { get; set; }
-
-    [Required(ErrorMessage = "Nama harus diisi")]
-    public string Name { get; set; }
-
-    public Dictionary<int, string> EducationYears => Choices.EducationYears();
-    public Dictionary<int, string> ClassLevels => Choices.ClassLevels();
 }
 
-public class ClassGroupEditFormVM
+public class ClassGroupCreateFormVM : NameFormVM
 {
-    [ScaffoldColumn(false)]
-    public int ClassGroupId { get; set; }
-
-    [Display(Name = "Nama"), Required(ErrorMessage = "Nama harus diisi")]
-    public string Name { get; set; }
+    [Required(ErrorMessage = "Tahun ajaran harus diisi")] public int? EducationYearId { get; set; }
+    [Required(ErrorMessage = "Tingkat kelas harus diisi")] public int? ClassLevelId { get; set; }
+    public Dictionary<int, string> EducationYears => Choices.EducationYears();
+    public Dictionary<int, string> ClassLevels => Choices.ClassLevels();
 }

@@ -3,7 +3,7 @@ using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using ClassLibrary.Entities.DataAccessLayer;
 using ClassLibrary.Entities.Models;
-using ClassLibrary.Service.EducationYearModule;
+using ClassLibrary.Service.EducationYearModule.Models;
 
 namespace ClassLibrary.Service.ClassGroupStudentModule.Models;
 
@@ -19,17 +19,13 @@ public class ClassGroupStudentManageStudentSearchFormVM
     public int ClassGroupId { get; set; }
     public string Keyword { get; set; }
     public List<Student> Students { get; set; }
-
-    /// <summary>Students of the school in no group of the year.</summary>
     public List<Student> Candidates { get; set; }
 }
 
 public class ChangeClassFormVM
 {
     public int EnrollmentId { get; set; }
-
-    [Required(ErrorMessage = "Rombongan belajar tujuan harus diisi")]
-    public int? ClassGroupId { get; set; }
+    [Required(ErrorMessage = "Rombongan belajar tujuan harus diisi")] public int? ClassGroupId { get; set; }
 
     public Dictionary<int, string> ClassGroups
     {

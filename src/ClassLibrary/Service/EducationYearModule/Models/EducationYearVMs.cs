@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
+using ClassLibrary.Entities.DataAccessLayer;
 using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.Models;
 
@@ -12,6 +13,37 @@ public enum SubmitDetail { [Display(Name = "Ubah")] Edit, [Display(Name = "Hapus
 
 public enum SubmitManageClassGroup { [Display(Name = "Tambah")] AddClassGroup, Simpan }
 
+public static class Choices
+{
+    public static Dictionary<int, string> Schools()
+    {
+        using var db = new DatabaseContext();
+        return db.Schools.Where(s => s.IsActive).ToDictionary(s => s.SchoolId, s => s.Name);
+    }
+
+    public static Dictionary<int, string> EducationYears()
+    {
+        using var db = new DatabaseContext();
+        return db.EducationYears.Where(y => y.IsActive).Select(y => new { y.EducationYearId, Name = y.School.Name + " " + y.Name }).ToDictionary(y => y.EducationYearId, y => y.Name);
+    }
+
+    public static Dictionary<int, string> ClassLevels()
+    {
+        using var db = new DatabaseContext();
+        return db.EducationalLevels.SelectMany(l => l.ClassLevels.Select(c => new { c.ClassLevelId, Name = l.Name + " " + c.Name })).ToDictionary(c => c.ClassLevelId, c => c.Name);
+    }
+}
+
+public class NameFormVM
+{
+    [ScaffoldColumn(false)] public int Id { get; set; }
+    [Display(Name = "Nama"), Required(ErrorMessage = "Nama harus diisi")] public string Name { get; set; }
+}
+
+public class EducationYearEditFromVM : NameFormVM
+{
+}
+
 public class EducationYearSearchFormVM
 {
     public List<EducationYear> EducationYears { get; set; }
@@ -19,14 +51,10 @@ public class EducationYearSearchFormVM
 
 public class EducationYearCreateFromVM : BaseFormVM, IValidatableObject
 {
-    [Required(ErrorMessage = "Sekolah harus diisi")]
-    public int? SchoolId { get; set; }
-
-    [Required(ErrorMessage = "Nama harus diisi")]
-    public string Name { get; set; }
-
+    [Required(ErrorMessage = "Sekolah harus diisi")] public int? SchoolId { get; set; }
+    [Required(ErrorMessage = "Nama harus diisi")] public string Name { get; set; }
     public Dictionary<int, string> Schools => Choices.Schools();
-    public List<EducationYearCreateFromClassLevelCountVM> EducationYearCreateFromClassLevelCountVMs { get; set; } = new();
+    public List<ClassLevelCountVM> EducationYearCreateFromClassLevelCountVMs { get; set; } = new();
 
     public IEnumerable<ValidationResult> Validate(ValidationContext validationContext)
     {
@@ -37,24 +65,12 @@ public class EducationYearCreateFromVM : BaseFormVM, IValidatableObject
     }
 }
 
-public class EducationYearCreateFromClassLevelCountVM
+public class ClassLevelCountVM
 {
     public int ClassLevelId { get; set; }
     public string ClassLevelName { get; set; }
-
-    [Range(0, 26, ErrorMessage = "Jumlah rombongan belajar 0 sampai 26")]
-    public int ClassGroupCount { get; set; }
-
+    [Range(0, 26, ErrorMessage = "Jumlah rombongan belajar 0 sampai 26")] public int ClassGroupCount { get; set; }
     public List<string> ClassGroupNames { get; set; } = new();
-}
-
-public class EducationYearEditFromVM
-{
-    [ScaffoldColumn(false)]
-    public int EducationYearId { get; set; }
-
-    [Display(Name = "Nama"), Required(ErrorMessage = "Nama harus diisi")]
-    public string Name { get; set; }
 }
 
 public class EducationYearDetailFromVM : BaseFormVM
@@ -62,7 +78,6 @@ public class EducationYearDetailFromVM : BaseFormVM
     public int EducationYearId { get; set; }
     public EducationYear EducationYear { get; set; }
     public bool IsInUse { get; set; }
-    public List<ClassLevel> ClassLevels { get; set; }
     public List<ClassGroup> ClassGroups { get; set; }
 }
 
@@ -77,10 +92,7 @@ public class EducationYearManageClassGroupFromVM : BaseFormVM
 public class EducationYearManageClassGroupFromDetailClassGroupVM
 {
     public int ClassGroupId { get; set; }
-
-    [Required(ErrorMessage = "Nama rombongan belajar harus diisi")]
-    public string ClassGroupName { get; set; }
-
+    [Required(ErrorMessage = "Nama rombongan belajar harus diisi")] public string ClassGroupName { get; set; }
     public string ClassGroupNameOld { get; set; }
     public bool IsDeleteRequsted { get; set; }
 }
