@@ -4,23 +4,20 @@ using ClassLibrary.Service.StudentInformationModule.Models;
 using ClassLibrary.Service.StudentModule;
 using Microsoft.EntityFrameworkCore;
 
-namespace ClassLibrary.Service.StudentInformationModule
+namespace ClassLibrary.Service.StudentInformationModule;
+
+public class StudentInformationService
 {
-    public class StudentInformationService
+    public StudentInformationDataVM GetStudent(StudentInformationSearchFormVM model)
     {
-        public StudentInformationDataVM GetStudent(StudentInformationSearchFormVM model)
+        using var db = new DatabaseContext();
+        return new StudentInformationDataVM
         {
-            using (var db = new DatabaseContext())
-            {
-                return new StudentInformationDataVM
-                {
-                    Keyword = model.Keyword,
-                    EducationYearId = model.EducationYearId,
-                    EducationYears = db.EducationYears.Include(y => y.School).ToList(),
-                    Students = new StudentService().GetStudent(model).Students,
-                    Enrollments = db.Enrollments.Include(e => e.ClassGroup).Where(e => e.ClassGroup.EducationYearId == model.EducationYearId).ToList()
-                };
-            }
-        }
+            Keyword = model.Keyword,
+            EducationYearId = model.EducationYearId,
+            EducationYears = db.EducationYears.Include(y => y.School).ToList(),
+            Students = new StudentService().GetStudent(model).Students,
+            Enrollments = db.Enrollments.Include(e => e.ClassGroup).Where(e => e.ClassGroup.EducationYearId == model.EducationYearId).ToList()
+        };
     }
 }

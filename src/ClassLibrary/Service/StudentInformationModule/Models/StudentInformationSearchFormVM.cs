@@ -2,17 +2,15 @@ using System.Collections.Generic;
 using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.StudentModule.Models;
 
-namespace ClassLibrary.Service.StudentInformationModule.Models
-{
-    public class StudentInformationSearchFormVM : StudentSearchFormVM
-    {
-        public int? EducationYearId { get; set; }
-    }
+namespace ClassLibrary.Service.StudentInformationModule.Models;
 
-    public class StudentInformationDataVM : StudentInformationSearchFormVM
-    {
-        public List<EducationYear> EducationYears { get; set; }
-        public List<Student> Students { get; set; }
-        public List<Enrollment> Enrollments { get; set; }
-    }
+public class StudentInformationSearchFormVM : StudentDataVM
+{
+    public int? EducationYearId { get; set; }
+}
+
+public class StudentInformationDataVM : StudentInformationSearchFormVM
+{
+    public List<EducationYear> EducationYears { get; set; }
+    public List<Enrollment> Enrollments { get; set; }
 }

@@ -1,85 +1,67 @@
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
-using System.Web;
 using ClassLibrary.Entities.DataAccessLayer;
 using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.Models;
 
-namespace ClassLibrary.Service.StudentModule.Models
+namespace ClassLibrary.Service.StudentModule.Models;
+
+public class StudentSearchFormVM : BaseFormVM
 {
-    public class StudentSearchFormVM : BaseFormVM
+    public string Keyword { get; set; }
+}
+
+public class StudentDataVM : StudentSearchFormVM
+{
+    public List<Student> Students { get; set; }
+}
+
+public enum SubmitDetail
+{
+    [Display(Name = "Ubah")] Edit,
+    [Display(Name = "Hapus")] Delete,
+    [Display(Name = "Nonaktifkan")] SoftDelete
+}
+
+public class StudentCreateFormVM : BaseFormVM, IValidatableObject
+{
+    public int StudentId { get; set; }
+    [Required(ErrorMessage = "Sekolah harus diisi")] public int? SchoolId { get; set; }
+    [Required(ErrorMessage = "NIS harus diisi")] public string IdentificationNumber { get; set; }
+    [Required(ErrorMessage = "Nama harus diisi")] public string Name { get; set; }
+
+    public List<School> Schools
     {
-        /// <summary>Part of the NIS or the name.</summary>
-        public string Keyword { get; set; }
-    }
-
-    public class StudentDataVM : StudentSearchFormVM
-    {
-        /// <summary>The students found, with their school.</summary>
-        public List<Student> Students { get; set; } = new List<Student>();
-    }
-
-    public enum SubmitDetail
-    {
-        [Display(Name = "Ubah")] Edit,
-        [Display(Name = "Hapus")] Delete,
-        [Display(Name = "Nonaktifkan")] SoftDelete
-    }
-
-    public class StudentCreateFormVM : BaseFormVM, IValidatableObject
-    {
-        [Required(ErrorMessage = "Sekolah harus diisi")]
-        public int? SchoolId { get; set; }
-
-        [Required(ErrorMessage = "NIS harus diisi")]
-        public string IdentificationNumber { get; set; }
-
-        [Required(ErrorMessage = "Nama harus diisi")]
-        public string Name { get; set; }
-
-        public List<School> Schools
+        get
         {
-            get
-            {
-                using (var db = new DatabaseContext())
-                {
-                    return db.Schools.Where(s => s.IsActive || s.SchoolId == SchoolId).OrderBy(s => s.Name).ToList();
-                }
-            }
-        }
-
-        public IEnumerable<ValidationResult> Validate(ValidationContext validationContext)
-        {
-            int id = (this as StudentEditFormVM)?.StudentId ?? 0;
-            using (var db = new DatabaseContext())
-            {
-                if (db.Students.Any(s => s.SchoolId == SchoolId && s.IdentificationNumber == IdentificationNumber && s.StudentId != id))
-                {
-                    yield return new ValidationResult("NIS sudah dipakai di sekolah ini");
-                }
-            }
+            using var db = new DatabaseContext();
+            return db.Schools.Where(s => s.IsActive || s.SchoolId == SchoolId).OrderBy(s => s.Name).ToList();
         }
     }
 
-    public class StudentEditFormVM : StudentCreateFormVM
+    public IEnumerable<ValidationResult> Validate(ValidationContext validationContext)
     {
-        public int StudentId { get; set; }
+        using var db = new DatabaseContext();
+        if (db.Students.Any(s => s.SchoolId == SchoolId && s.IdentificationNumber == IdentificationNumber && s.StudentId != StudentId))
+        {
+            yield return new ValidationResult("NIS sudah dipakai di sekolah ini");
+        }
     }
+}
 
-    public class StudentDetailFormVM : BaseFormVM
-    {
-        [ScaffoldColumn(false)] public int StudentId { get; set; }
-        [Display(Name = "NIS")] public string IdentificationNumber { get; set; }
-        [Display(Name = "Nama")] public string Name { get; set; }
-        [Display(Name = "Sekolah")] public string SchoolName { get; set; }
-        [Display(Name = "Aktif")] public bool IsActive { get; set; }
-        [ScaffoldColumn(false)] public bool InUse { get; set; }
-    }
+public class StudentEditFormVM : StudentCreateFormVM
+{
+}
 
-    public class StudentImportFormVM : BaseFormVM
-    {
-        [Required(ErrorMessage = "File harus diisi")]
-        public HttpPostedFileBase FileUpload { get; set; }
-    }
+public class StudentDetailFormVM : StudentEditFormVM
+{
+    public string SchoolName { get; set; }
+    public bool IsActive { get; set; }
+    public bool InUse { get; set; }
+}
+
+public class StudentImportFormVM : BaseFormVM
+{
+    [Required(ErrorMessage = "File harus diisi")] public System.Web.HttpPostedFileBase FileUpload { get; set; }
 }
