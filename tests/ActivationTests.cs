@@ -9,7 +9,7 @@ public class ActivationTests
         await site.Post("/Activation", ("SerialNumber", "SN-1"), ("DeviceId", ""));
         Assert.Contains("field-validation-error\">Serial number tidak terdaftar.", site.Html);
         Assert.Contains("field-validation-error\">Device id harus diisi.", site.Html);
-        await site.Post("/Activation/Save", ("SerialNumber", "SN-1"), ("DeviceId", "pc"), ("License", "x"), ("LicenseLevel", "Basic"));
+        await site.Post("/Activation/Save", ("SerialNumber", "SN-1"), ("DeviceId", "pc"), ("LicenseLevel", "Basic"));
         Assert.Contains("Serial number tidak terdaftar.", site.Html);
         Assert.Contains("Aplikasi belum diaktivasi.", await site.Get("/Activation/Details"));
     }

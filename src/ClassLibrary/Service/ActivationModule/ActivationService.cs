@@ -13,11 +13,8 @@ public class ActivationService
     public ActivationDataVM SaveActivation(ActivationSaveFormVM model)
     {
         using var db = new DatabaseContext();
-        var activation = db.Activations.FirstOrDefault() ?? db.Activations.Add(new Activation()).Entity;
-        activation.SerialNumber = model.SerialNumber;
-        activation.DeviceId = model.DeviceId;
-        activation.License = model.License;
-        activation.LicenseLevel = model.LicenseLevel.ToString();
+        db.Activations.RemoveRange(db.Activations);
+        db.Activations.Add(new Activation { SerialNumber = model.SerialNumber, DeviceId = model.DeviceId, License = model.License, LicenseLevel = model.LicenseLevel.ToString() });
         db.SaveChanges();
         return GetActivation();
     }

@@ -11,14 +11,14 @@ public class DatabaseConnectionService
     public DatabaseConnectionFormVM LoadForm()
     {
         var c = new NpgsqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["DatabaseContext"].ConnectionString);
-        return new DatabaseConnectionFormVM { Server = c.Host, Port = c.Port, Database = c.Database, UserName = c.Username, Password = c.Password };
+        return new() { Server = c.Host, Port = c.Port, Database = c.Database, UserName = c.Username, Password = c.Password };
     }
 
     public void SaveConnection(DatabaseConnectionFormVM model, OwinContext owinContext)
     {
         var config = WebConfigurationManager.OpenWebConfiguration("~");
         config.ConnectionStrings.ConnectionStrings["DatabaseContext"].ConnectionString = model.ConnectionString();
-        // Under Mono the default (Modified) save drops the unmodified appSettings from Web.config.
+        // Mono's default save (Modified) drops the appSettings.
         config.Save(ConfigurationSaveMode.Full);
         owinContext.Authentication.SignOut();
     }

@@ -13,7 +13,7 @@ public class UserAccessService
     {
         string keyword = (model.Keyword ?? "").ToLower();
         using var db = new DatabaseContext();
-        return new UserAccessDataVM { Keyword = model.Keyword, Users = db.Users.Where(u => (u.Email + " " + u.Name).ToLower().Contains(keyword)).OrderBy(u => u.Name).ToList() };
+        return new() { Keyword = model.Keyword, Users = db.Users.Where(u => (u.Email + " " + u.Name).ToLower().Contains(keyword)).OrderBy(u => u.Name).ToList() };
     }
 
     public int CreateNewUserAccess(UserAccessCreateVM model) => Save(model);
@@ -28,11 +28,8 @@ public class UserAccessService
     {
         using var db = new DatabaseContext();
         var user = db.Users.Find(model.UserId);
-        if (LoadDetailForm(model.UserId).HasPayments)
-        {
-            user.IsActive = false;
-        }
-        else
+        user.IsActive = false;
+        if (!LoadDetailForm(model.UserId).HasPayments)
         {
             db.Users.Remove(user);
         }
@@ -46,7 +43,6 @@ public class UserAccessService
             HasPayments = db.Payments.Any(p => p.UserId == id) || db.PaymentCancellations.Any(p => p.UserId == id) }).Single();
     }
 
-    /// <summary>A new (UserId 0) or edited user; DEFAULT (activation) always held.</summary>
     private static int Save(UserAccessDetailVM model)
     {
         using var db = new DatabaseContext();

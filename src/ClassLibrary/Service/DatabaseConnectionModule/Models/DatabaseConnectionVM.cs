@@ -10,7 +10,7 @@ public class VerificationFormVM : IValidatableObject
     [DataType(DataType.Password)]
     public string Password { get; set; }
 
-    public IEnumerable<ValidationResult> Validate(ValidationContext validationContext)
+    public IEnumerable<ValidationResult> Validate(ValidationContext context)
     {
         if (Password != new DatabaseConnectionService().LoadForm().Password)
         {
@@ -29,7 +29,7 @@ public class DatabaseConnectionFormVM : IValidatableObject
 
     public string ConnectionString() => new NpgsqlConnectionStringBuilder { Host = Server, Port = Port, Database = Database, Username = UserName, Password = Password }.ConnectionString;
 
-    public IEnumerable<ValidationResult> Validate(ValidationContext validationContext)
+    public IEnumerable<ValidationResult> Validate(ValidationContext context)
     {
         try
         {

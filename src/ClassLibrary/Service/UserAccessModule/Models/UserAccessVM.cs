@@ -22,13 +22,10 @@ public class UserAccessDataVM : UserAccessSearchFormVM
 public class UserAccessDetailVM : BaseFormVM
 {
     public int UserId { get; set; }
-
     [Required(ErrorMessage = "Email harus diisi")]
     public string Email { get; set; }
-
     [Required(ErrorMessage = "Nama harus diisi")]
     public string Name { get; set; }
-
     public string Password { get; set; }
     public bool IsActive { get; set; } = true;
     public List<ModuleEnum> Modules { get; set; } = new();
@@ -43,11 +40,11 @@ public class UserAccessCreateVM : UserAccessEditVM, IValidatableObject
 {
     public IEnumerable<ValidationResult> Validate(ValidationContext validationContext)
     {
+        using var db = new DatabaseContext();
         if (string.IsNullOrEmpty(Password))
         {
             yield return new ValidationResult("Password harus diisi");
         }
-        using var db = new DatabaseContext();
         if (db.Users.Any(u => u.Email == Email))
         {
             yield return new ValidationResult("Email sudah dipakai");
