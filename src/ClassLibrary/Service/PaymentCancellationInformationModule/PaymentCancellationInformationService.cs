@@ -3,17 +3,14 @@ using ClassLibrary.Entities.DataAccessLayer;
 using ClassLibrary.Service.PaymentCancellationInformationModule.Models;
 using Microsoft.EntityFrameworkCore;
 
-namespace ClassLibrary.Service.PaymentCancellationInformationModule
+namespace ClassLibrary.Service.PaymentCancellationInformationModule;
+
+public class PaymentCancellationInformationService
 {
-    public class PaymentCancellationInformationService
+    public PaymentCancellationInformationSearchFormVM GetPaymentCancellation(PaymentCancellationInformationSearchFormVM model)
     {
-        public PaymentCancellationInformationSearchFormVM GetPaymentCancellation(PaymentCancellationInformationSearchFormVM model)
-        {
-            using (var db = new DatabaseContext())
-            {
-                model.PaymentCancellations = db.PaymentCancellations.Include(c => c.Payment.Student).Include(c => c.User).OrderByDescending(c => c.PaymentCancellationId).ToList();
-            }
-            return model;
-        }
+        using var db = new DatabaseContext();
+        model.PaymentCancellations = db.PaymentCancellations.Include(c => c.Payment.Student).Include(c => c.User).OrderByDescending(c => c.PaymentCancellationId).ToList();
+        return model;
     }
 }

@@ -2,10 +2,9 @@ using System.Collections.Generic;
 using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.Models;
 
-namespace ClassLibrary.Service.PaymentCancellationInformationModule.Models
+namespace ClassLibrary.Service.PaymentCancellationInformationModule.Models;
+
+public class PaymentCancellationInformationSearchFormVM : BaseFormVM
 {
-    public class PaymentCancellationInformationSearchFormVM : BaseFormVM
-    {
-        public List<PaymentCancellation> PaymentCancellations { get; set; }
-    }
+    public List<PaymentCancellation> PaymentCancellations { get; set; }
 }

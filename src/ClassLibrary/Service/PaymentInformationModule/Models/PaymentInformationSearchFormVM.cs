@@ -4,19 +4,18 @@ using System.ComponentModel.DataAnnotations;
 using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.Models;
 
-namespace ClassLibrary.Service.PaymentInformationModule.Models
+namespace ClassLibrary.Service.PaymentInformationModule.Models;
+
+public class PaymentInformationSearchFormVM : BaseFormVM
 {
-    public class PaymentInformationSearchFormVM : BaseFormVM
-    {
-        [Display(Name = "Kata Kunci")]
-        public string Keyword { get; set; }
+    [Display(Name = "Kata Kunci")]
+    public string Keyword { get; set; }
 
-        [Display(Name = "Dari"), DataType(DataType.Date)]
-        public DateTime? StartDate { get; set; }
+    [Display(Name = "Dari"), DataType(DataType.Date)]
+    public DateTime? StartDate { get; set; }
 
-        [Display(Name = "Sampai"), DataType(DataType.Date)]
-        public DateTime? EndDate { get; set; }
+    [Display(Name = "Sampai"), DataType(DataType.Date)]
+    public DateTime? EndDate { get; set; }
 
-        public List<Payment> Payments { get; set; }
-    }
+    public List<Payment> Payments { get; set; }
 }
