@@ -1,7 +1,5 @@
 using System.Configuration;
 using ClassLibrary.Entities.DbManipulation;
-using ClassLibrary.Entities.Models;
-using Microsoft.EntityFrameworkCore;
 
 namespace ClassLibrary.Entities.DataAccessLayer;
 

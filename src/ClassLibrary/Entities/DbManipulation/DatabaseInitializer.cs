@@ -1,8 +1,3 @@
-using System;
-using System.Linq;
-using ClassLibrary.Entities.DataAccessLayer;
-using ClassLibrary.Entities.Models;
-
 namespace ClassLibrary.Entities.DbManipulation;
 
 /// <summary>Creates the schema on first use and seeds what a first start needs.</summary>

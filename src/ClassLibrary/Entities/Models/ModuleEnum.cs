@@ -1,5 +1,3 @@
-using System.ComponentModel.DataAnnotations;
-
 namespace ClassLibrary.Entities.Models;
 
 public enum ModuleEnum

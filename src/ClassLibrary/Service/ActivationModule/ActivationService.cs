@@ -1,7 +1,3 @@
-using System;
-using System.Linq;
-using ClassLibrary.Entities.DataAccessLayer;
-using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.ActivationModule.Models;
 
 namespace ClassLibrary.Service.ActivationModule;

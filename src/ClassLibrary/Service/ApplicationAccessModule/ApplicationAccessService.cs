@@ -1,7 +1,4 @@
-using System.Linq;
 using System.Security.Claims;
-using ClassLibrary.Entities.DataAccessLayer;
-using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.ApplicationAccessModule.Models;
 using Microsoft.Owin;
 

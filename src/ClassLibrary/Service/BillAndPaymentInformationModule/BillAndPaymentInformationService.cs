@@ -1,10 +1,7 @@
 using System.IO;
-using System.Linq;
-using ClassLibrary.Entities.DataAccessLayer;
 using ClassLibrary.Service.BillAndPaymentInformationModule.Models;
 using ClassLibrary.Service.ExtClass;
 using ClassLibrary.Service.Models;
-using Microsoft.EntityFrameworkCore;
 
 namespace ClassLibrary.Service.BillAndPaymentInformationModule;
 

@@ -1,8 +1,4 @@
-using System.Linq;
-using ClassLibrary.Entities.DataAccessLayer;
-using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.ClassGroupModule.Models;
-using Microsoft.EntityFrameworkCore;
 
 namespace ClassLibrary.Service.ClassGroupModule;
 

@@ -1,9 +1,4 @@
-using System.Collections.Generic;
-using System.Linq;
-using ClassLibrary.Entities.DataAccessLayer;
-using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.ClassGroupStudentModule.Models;
-using Microsoft.EntityFrameworkCore;
 
 namespace ClassLibrary.Service.ClassGroupStudentModule;
 

@@ -1,6 +1,3 @@
-using System.Linq;
-using ClassLibrary.Entities.DataAccessLayer;
-using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.EducationCostModule;
 using ClassLibrary.Service.EducationCostOptionalRegistrationModule.Models;
 

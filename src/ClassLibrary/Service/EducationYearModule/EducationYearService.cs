@@ -1,9 +1,5 @@
-using System.Linq;
-using ClassLibrary.Entities.DataAccessLayer;
-using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.EducationYearModule.Models;
 using ClassLibrary.Service.Models;
-using Microsoft.EntityFrameworkCore;
 
 namespace ClassLibrary.Service.EducationYearModule;
 

@@ -1,5 +1,3 @@
-using System;
-using System.ComponentModel.DataAnnotations;
 using System.Reflection;
 
 namespace ClassLibrary.Service.ExtClass;

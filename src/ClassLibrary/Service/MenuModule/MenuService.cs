@@ -1,7 +1,4 @@
-using System.Linq;
 using System.Web;
-using ClassLibrary.Entities.DataAccessLayer;
-using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.ExtClass;
 using ClassLibrary.Service.MenuModule.Models;
 

@@ -1,4 +1,3 @@
-using System;
 using ClassLibrary.Service.ExtClass;
 
 namespace ClassLibrary.Service.Models;

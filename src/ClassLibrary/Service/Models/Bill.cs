@@ -1,8 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using ClassLibrary.Entities.DataAccessLayer;
-
 namespace ClassLibrary.Service.Models;
 
 /// <summary>One bill of a student in an education year: an education cost and what is paid of it.</summary>

@@ -1,6 +1,4 @@
 using System.IO;
-using System.Linq;
-using ClassLibrary.Entities.DataAccessLayer;
 using ClassLibrary.Service.ExtClass;
 using ClassLibrary.Service.Models;
 using ClassLibrary.Service.OverdueBillReportModule.Models;

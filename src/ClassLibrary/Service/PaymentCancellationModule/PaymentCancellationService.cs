@@ -1,8 +1,4 @@
-using System;
-using System.Linq;
 using System.Web;
-using ClassLibrary.Entities.DataAccessLayer;
-using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.PaymentCancellationModule.Models;
 using ClassLibrary.Service.PaymentInformationModule;
 

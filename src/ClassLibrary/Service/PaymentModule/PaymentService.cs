@@ -1,9 +1,4 @@
-using System;
-using System.Linq;
-using ClassLibrary.Entities.DataAccessLayer;
-using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.PaymentModule.Models;
-using Microsoft.EntityFrameworkCore;
 
 namespace ClassLibrary.Service.PaymentModule;
 

@@ -1,7 +1,4 @@
-using System.Linq;
-using ClassLibrary.Entities.DataAccessLayer;
 using ClassLibrary.Service.PaymentReportModule.Models;
-using Microsoft.EntityFrameworkCore;
 
 namespace ClassLibrary.Service.PaymentReportModule;
 

@@ -1,8 +1,5 @@
-using System.Linq;
-using ClassLibrary.Entities.DataAccessLayer;
 using ClassLibrary.Service.StudentInformationModule.Models;
 using ClassLibrary.Service.StudentModule;
-using Microsoft.EntityFrameworkCore;
 
 namespace ClassLibrary.Service.StudentInformationModule;
 

@@ -1,13 +1,7 @@
-using System.Collections.Generic;
-using System.ComponentModel.DataAnnotations;
 using System.IO;
-using System.Linq;
-using ClassLibrary.Entities.DataAccessLayer;
-using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.ExtClass;
 using ClassLibrary.Service.Models;
 using ClassLibrary.Service.StudentModule.Models;
-using Microsoft.EntityFrameworkCore;
 using OfficeOpenXml;
 
 namespace ClassLibrary.Service.StudentModule;

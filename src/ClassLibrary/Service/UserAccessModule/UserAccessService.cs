@@ -1,9 +1,5 @@
-using System.Linq;
 using System.Web.Helpers;
-using ClassLibrary.Entities.DataAccessLayer;
-using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.UserAccessModule.Models;
-using Microsoft.EntityFrameworkCore;
 
 namespace ClassLibrary.Service.UserAccessModule;
 

@@ -1,8 +1,3 @@
-using System.Collections.Generic;
-using System.ComponentModel.DataAnnotations;
-using System.Linq;
-using ClassLibrary.Entities.DataAccessLayer;
-
 namespace ClassLibrary.Service.ApplicationAccessModule.Models;
 
 public class LoginFormVM : IValidatableObject

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using ClassLibrary.Entities.Models;
-
 namespace ClassLibrary.Service.ApplicationAccessModule.Models;
 
 public class UnauthorizedFormVM

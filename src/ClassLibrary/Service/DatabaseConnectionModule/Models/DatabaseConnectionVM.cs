@@ -1,6 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.ComponentModel.DataAnnotations;
 using Npgsql;
 
 namespace ClassLibrary.Service.DatabaseConnectionModule.Models;

@@ -1,10 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.ComponentModel.DataAnnotations;
-using System.Linq;
-using ClassLibrary.Entities.DataAccessLayer;
-using ClassLibrary.Entities.Models;
-using ClassLibrary.Service.EducationYearModule;
+using ClassLibrary.Service.EducationYearModule.Models;
 
 namespace ClassLibrary.Service.EducationCostModule.Models;
 

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using System.ComponentModel.DataAnnotations;
-using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.EducationCostModule.Models;
 using ClassLibrary.Service.Models;
 

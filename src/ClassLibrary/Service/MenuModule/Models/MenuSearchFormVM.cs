@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace ClassLibrary.Service.MenuModule.Models;
 
 public class MenuSearchFormVM

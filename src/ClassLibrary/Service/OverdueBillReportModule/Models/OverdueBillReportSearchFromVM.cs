@@ -1,10 +1,3 @@
-using System.Collections.Generic;
-using System.ComponentModel.DataAnnotations;
-using System.Linq;
-using ClassLibrary.Entities.DataAccessLayer;
-using ClassLibrary.Entities.Models;
-using Microsoft.EntityFrameworkCore;
-
 namespace ClassLibrary.Service.OverdueBillReportModule.Models;
 
 public class EducationYearSearchFormVM

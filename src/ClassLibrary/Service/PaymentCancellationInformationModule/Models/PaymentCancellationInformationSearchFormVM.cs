@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.Models;
 
 namespace ClassLibrary.Service.PaymentCancellationInformationModule.Models;

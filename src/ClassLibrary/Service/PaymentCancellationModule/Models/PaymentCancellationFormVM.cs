@@ -1,4 +1,3 @@
-using System.ComponentModel.DataAnnotations;
 using ClassLibrary.Service.Models;
 
 namespace ClassLibrary.Service.PaymentCancellationModule.Models;

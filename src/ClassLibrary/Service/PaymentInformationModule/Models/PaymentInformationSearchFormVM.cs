@@ -1,7 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.ComponentModel.DataAnnotations;
-using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.Models;
 
 namespace ClassLibrary.Service.PaymentInformationModule.Models;

@@ -1,8 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.ComponentModel.DataAnnotations;
-using ClassLibrary.Entities.Models;
-
 namespace ClassLibrary.Service.PaymentReportModule.Models;
 
 public class PaymentReportSearchFormVM
