@@ -1,19 +1,75 @@
 using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using ClassLibrary.Entities.DataAccessLayer;
 using ClassLibrary.Entities.Models;
-using ClassLibrary.Service.EducationalLevelModule.Models;
 using ClassLibrary.Service.Models;
 using Microsoft.EntityFrameworkCore;
 
-namespace ClassLibrary.Service.EducationalLevelModule;
+namespace ClassLibrary.Service.EducationalLevelModule.Models;
+
+public enum Submit
+{
+    [Display(Name = "Masukkan Gambar")] MasukkanGambar
+}
+
+public enum SubmitEdit
+{
+    [Display(Name = "Tambah Tingkat")] TambahTingkat,
+    [Display(Name = "Kurangi Tingkat")] KurangiTingkat,
+    Batal
+}
+
+public enum SubmitDetail
+{
+    Ubah,
+    [Display(Name = "Hapus Jenjang Pendidikan")] HapusJenjangPendidikan,
+    [Display(Name = "Konfirmasi Hapus")] KonfirmasiHapus
+}
+
+public class EducationalLevelSearchFormVM : BaseFormVM
+{
+    public EducationalLevel[] EducationalLevels;
+}
+
+public class EducationalLevelCreateFormVM : BaseFormVM
+{
+    [Display(Name = "Nama"), Required(ErrorMessage = "Nama harus diisi")]
+    public string Name { get; set; }
+    [Display(Name = "Jumlah Tahun"), Required(ErrorMessage = "Jumlah tahun harus diisi"), Range(1, 20, ErrorMessage = "Jumlah tahun 1 sampai 20")]
+    public int NumberOfSchoolYears { get; set; }
+    public List<EducationalLevelCreateFormDetailClassLevelVM> EducationalLevelCreateFormDetailClassLevelVMs { get; set; } = new();
+}
+
+public class EducationalLevelCreateFormDetailClassLevelVM
+{
+    public int ClassLevelOrder { get; set; }
+    [Required(ErrorMessage = "Nama kelas harus diisi")]
+    public string Name { get; set; }
+    public string Detail { get; set; }
+}
+
+public class EducationalLevelEditFormDetailClassLevelVM : EducationalLevelCreateFormDetailClassLevelVM
+{
+    public int ClassLevelId { get; set; }
+}
+
+public class EducationalLevelEditFormVM : EducationalLevelCreateFormVM
+{
+    public int EducationalLevelId { get; set; }
+    public List<EducationalLevelEditFormDetailClassLevelVM> EducationalLevelEditFormDetailClassLevelVMs { get; set; } = new();
+}
+
+public class EducationalLevelDetailFormVM : EducationalLevelEditFormVM
+{
+}
 
 public class EducationalLevelService
 {
     public EducationalLevelSearchFormVM GetEducationalLevel(EducationalLevelSearchFormVM model)
     {
         using var db = new DatabaseContext();
-        model.EducationalLevels = db.EducationalLevels.Include(l => l.ClassLevels).OrderBy(l => l.Name).ToList();
+        model.EducationalLevels = db.EducationalLevels.OrderBy(l => l.Name).ToArray();
         return model;
     }
 
@@ -26,9 +82,8 @@ public class EducationalLevelService
     public EducationalLevelDetailFormVM LoadDetailForm(int id)
     {
         using var db = new DatabaseContext();
-        var rows = db.ClassLevels.Where(c => c.EducationalLevelId == id).OrderBy(c => c.ClassLevelOrder)
-            .Select(c => new EducationalLevelEditFormDetailClassLevelVM { ClassLevelId = c.ClassLevelId, Name = c.Name, Detail = c.Detail }).ToList();
-        return new EducationalLevelDetailFormVM { EducationalLevelId = id, Name = db.EducationalLevels.Find(id).Name, NumberOfSchoolYears = rows.Count, EducationalLevelEditFormDetailClassLevelVMs = rows };
+        var rows = db.ClassLevels.Where(c => c.EducationalLevelId == id).OrderBy(c => c.ClassLevelOrder).Select(c => new EducationalLevelEditFormDetailClassLevelVM { Name = c.Name, Detail = c.Detail }).ToList();
+        return new() { EducationalLevelId = id, Name = db.EducationalLevels.Find(id).Name, NumberOfSchoolYears = rows.Count, EducationalLevelEditFormDetailClassLevelVMs = rows };
     }
 
     public DeleteInfoVM DeleteEducationalLevel(EducationalLevelDetailFormVM model)
@@ -36,30 +91,25 @@ public class EducationalLevelService
         using var db = new DatabaseContext();
         var level = db.EducationalLevels.Find(model.EducationalLevelId);
         bool used = db.Schools.Any(s => s.EducationalLevelId == level.EducationalLevelId);
-        if (!used)
-        {
-            db.Remove(level);
-            db.SaveChanges();
-        }
-        return new DeleteInfoVM { Action = used ? DeleteInfoAction.RedirectToDetails : DeleteInfoAction.RedirectToIndex, Message = "Jenjang pendidikan " + level.Name + (used ? " dipakai sekolah, maka tidak dapat dihapus." : " berhasil dihapus.") };
+        if (!used) db.Remove(level);
+        db.SaveChanges();
+        return new() { Action = used ? DeleteInfoAction.RedirectToDetails : DeleteInfoAction.RedirectToIndex, Message = "Jenjang pendidikan " + level.Name + (used ? " dipakai sekolah, maka tidak dapat dihapus." : " berhasil dihapus.") };
     }
 
-    /// <summary>Gives the level the rows as class levels in order; a class level left over stays only while class groups or costs use it.</summary>
-    private int Save(int id, string name, IEnumerable<EducationalLevelCreateFormDetailClassLevelVM> rows)
+    // A class level past the rows stays while class groups or costs use it.
+    int Save(int id, string name, IEnumerable<EducationalLevelCreateFormDetailClassLevelVM> rows)
     {
         using var db = new DatabaseContext();
         var level = db.EducationalLevels.Include(l => l.ClassLevels).SingleOrDefault(l => l.EducationalLevelId == id) ?? db.Add(new EducationalLevel()).Entity;
-        var classLevels = level.ClassLevels.OrderBy(c => c.ClassLevelOrder).ToList();
+        var old = level.ClassLevels.OrderBy(c => c.ClassLevelOrder).ToList();
         level.Name = name;
-        level.ClassLevels = classLevels.Skip(rows.Count()).Where(c => db.ClassGroups.Any(g => g.ClassLevelId == c.ClassLevelId) || db.EducationCosts.Any(e => e.ClassLevelId == c.ClassLevelId)).ToList();
-        int order = 0;
+        level.ClassLevels = old.Skip(rows.Count()).Where(c => db.ClassGroups.Any(g => g.ClassLevelId == c.ClassLevelId) || db.EducationCosts.Any(e => e.ClassLevelId == c.ClassLevelId)).ToList();
+        int i = 0;
         foreach (var row in rows)
         {
-            var classLevel = classLevels.ElementAtOrDefault(order) ?? new ClassLevel();
-            classLevel.ClassLevelOrder = ++order;
-            classLevel.Name = row.Name;
-            classLevel.Detail = row.Detail;
-            level.ClassLevels.Add(classLevel);
+            var c = old.ElementAtOrDefault(i++) ?? new ClassLevel();
+            (c.ClassLevelOrder, c.Name, c.Detail) = (i, row.Name, row.Detail);
+            level.ClassLevels.Add(c);
         }
         db.SaveChanges();
         return level.EducationalLevelId;
