@@ -1,7 +1,3 @@
-using System.ComponentModel.DataAnnotations;
-using System.Linq;
-using ClassLibrary.Entities.DataAccessLayer;
-using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.Models;
 
 namespace ClassLibrary.Service.InstitutionModule.Models;

@@ -1,9 +1,4 @@
-using System.ComponentModel.DataAnnotations;
-using System.Linq;
-using ClassLibrary.Entities.DataAccessLayer;
-using ClassLibrary.Entities.Models;
 using ClassLibrary.Service.Models;
-using Microsoft.EntityFrameworkCore;
 
 namespace ClassLibrary.Service.SchoolModule.Models;
 
