@@ -6,7 +6,6 @@ namespace ClassLibrary.Service.ApplicationAccessModule;
 
 public class ApplicationAccessService
 {
-    /// <summary>Signs in the user whose credentials the form has already checked.</summary>
     public void Login(LoginFormVM model, OwinContext owinContext)
     {
         owinContext.Authentication.SignIn(new ClaimsIdentity(new[] { new Claim(ClaimTypes.Name, model.Email) }, "Forms"));

@@ -16,7 +16,6 @@ public class MenuService
         (ModuleEnum.DataSiswa, "~/StudentInformation"),
     };
 
-    /// <summary>The menu entries of the modules the signed-in user holds, filtered by the keyword.</summary>
     public MenuSearchFormVM SearchMenu(MenuSearchFormVM model)
     {
         string email = HttpContext.Current.User.Identity.Name;
