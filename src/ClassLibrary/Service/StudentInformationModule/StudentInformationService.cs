@@ -8,13 +8,9 @@ public class StudentInformationService
     public StudentInformationDataVM GetStudent(StudentInformationSearchFormVM model)
     {
         using var db = new DatabaseContext();
-        return new StudentInformationDataVM
-        {
-            Keyword = model.Keyword,
-            EducationYearId = model.EducationYearId,
-            EducationYears = db.EducationYears.Include(y => y.School).ToList(),
-            Students = new StudentService().GetStudent(model).Students,
-            Enrollments = db.Enrollments.Include(e => e.ClassGroup).Where(e => e.ClassGroup.EducationYearId == model.EducationYearId).ToList()
-        };
+        model.Students = new StudentService().GetStudent(model).Students;
+        model.EducationYears = db.EducationYears.Include(y => y.School).ToArray();
+        model.Enrollments = db.Enrollments.Include(e => e.ClassGroup).Where(e => e.ClassGroup.EducationYearId == model.EducationYearId).ToArray();
+        return model;
     }
 }

@@ -13,11 +13,7 @@ public class StudentService
     public StudentDataVM GetStudent(StudentSearchFormVM model)
     {
         using var db = new DatabaseContext();
-        return new StudentDataVM
-        {
-            Keyword = model.Keyword,
-            Students = db.Students.Include(s => s.School).Where(s => EF.Functions.ILike(s.IdentificationNumber + " " + s.Name, $"%{model.Keyword}%")).OrderBy(s => s.Name).Take(100).ToList()
-        };
+        return new() { Keyword = model.Keyword, Students = db.Students.Include(s => s.School).Where(s => EF.Functions.ILike(s.IdentificationNumber + " " + s.Name, $"%{model.Keyword}%")).OrderBy(s => s.Name).Take(100).ToList() };
     }
 
     public int CreateStudent(StudentCreateFormVM model)
@@ -36,8 +32,7 @@ public class StudentService
     public StudentDetailFormVM LoadDetailForm(int id)
     {
         using var db = new DatabaseContext();
-        return db.Students.Where(s => s.StudentId == id).Select(s => new StudentDetailFormVM { StudentId = id, SchoolId = s.SchoolId, IdentificationNumber = s.IdentificationNumber,
-            Name = s.Name, SchoolName = s.School.Name, IsActive = s.IsActive, InUse = db.Enrollments.Any(e => e.StudentId == id) || db.Payments.Any(p => p.StudentId == id) }).Single();
+        return db.Students.Where(s => s.StudentId == id).Select(s => new StudentDetailFormVM { StudentId = id, SchoolId = s.SchoolId, IdentificationNumber = s.IdentificationNumber, Name = s.Name, SchoolName = s.School.Name, IsActive = s.IsActive, InUse = db.Enrollments.Any(e => e.StudentId == id) || db.Payments.Any(p => p.StudentId == id) }).Single();
     }
 
     public DeleteInfoVM Delete(StudentDetailFormVM model)
@@ -46,9 +41,9 @@ public class StudentService
         using var db = new DatabaseContext();
         var student = db.Students.Find(model.StudentId);
         student.IsActive = false;
-        db.Entry(student).State = inUse ? EntityState.Modified : EntityState.Deleted;
+        if (!inUse) db.Remove(student);
         db.SaveChanges();
-        return new DeleteInfoVM { Message = inUse ? "Siswa sudah dipakai, data dinonaktifkan." : "Data berhasil dihapus.", Action = inUse ? DeleteInfoAction.RedirectToDetails : DeleteInfoAction.RedirectIndex };
+        return new() { Message = inUse ? "Siswa sudah dipakai, data dinonaktifkan." : "Data berhasil dihapus.", Action = inUse ? DeleteInfoAction.RedirectToDetails : DeleteInfoAction.RedirectIndex };
     }
 
     public MemoryStream GetExcelImportStudentTemplate() => new[] { Columns.Split(',') }.ToWorkbook("Siswa");
@@ -63,7 +58,7 @@ public class StudentService
         }
         catch
         {
-            return new List<string> { "file harus .xlsx" };
+            return ["file harus .xlsx"];
         }
     }
 
@@ -78,11 +73,8 @@ public class StudentService
         {
             var school = db.Schools.FirstOrDefault(s => s.Name == cells[row, 3].Text && s.IsActive);
             var student = new StudentCreateFormVM { SchoolId = school?.SchoolId, IdentificationNumber = cells[row, 1].Text, Name = cells[row, 2].Text };
-            var errors = new List<ValidationResult>();
-            if (Validator.TryValidateObject(student, new ValidationContext(student), errors, true))
-            {
-                CreateStudent(student);
-            }
+            List<ValidationResult> errors = [];
+            if (Validator.TryValidateObject(student, new(student), errors, true)) CreateStudent(student);
             cells[row, 4].Value = school == null ? "Sekolah tidak ditemukan" : string.Join(", ", errors.Select(e => e.ErrorMessage).DefaultIfEmpty("Tersimpan"));
         }
         return new MemoryStream(package.GetAsByteArray());

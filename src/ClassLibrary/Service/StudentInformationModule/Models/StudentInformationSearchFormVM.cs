@@ -2,13 +2,11 @@ using ClassLibrary.Service.StudentModule.Models;
 
 namespace ClassLibrary.Service.StudentInformationModule.Models;
 
-public class StudentInformationSearchFormVM : StudentDataVM
+public class StudentInformationDataVM : StudentDataVM
 {
     public int? EducationYearId { get; set; }
+    public EducationYear[] EducationYears;
+    public Enrollment[] Enrollments;
 }
 
-public class StudentInformationDataVM : StudentInformationSearchFormVM
-{
-    public List<EducationYear> EducationYears { get; set; }
-    public List<Enrollment> Enrollments { get; set; }
-}
+public class StudentInformationSearchFormVM : StudentInformationDataVM;

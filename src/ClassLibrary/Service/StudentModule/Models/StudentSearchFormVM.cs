@@ -26,34 +26,28 @@ public class StudentCreateFormVM : BaseFormVM, IValidatableObject
     [Required(ErrorMessage = "NIS harus diisi")] public string IdentificationNumber { get; set; }
     [Required(ErrorMessage = "Nama harus diisi")] public string Name { get; set; }
 
-    public List<School> Schools
+    public School[] Schools
     {
         get
         {
             using var db = new DatabaseContext();
-            return db.Schools.Where(s => s.IsActive || s.SchoolId == SchoolId).OrderBy(s => s.Name).ToList();
+            return db.Schools.Where(s => s.IsActive || s.SchoolId == SchoolId).OrderBy(s => s.Name).ToArray();
         }
     }
 
-    public IEnumerable<ValidationResult> Validate(ValidationContext validationContext)
+    public IEnumerable<ValidationResult> Validate(ValidationContext c)
     {
         using var db = new DatabaseContext();
-        if (db.Students.Any(s => s.SchoolId == SchoolId && s.IdentificationNumber == IdentificationNumber && s.StudentId != StudentId))
-        {
-            yield return new ValidationResult("NIS sudah dipakai di sekolah ini");
-        }
+        return db.Students.Any(s => s.SchoolId == SchoolId && s.IdentificationNumber == IdentificationNumber && s.StudentId != StudentId) ? [new("NIS sudah dipakai di sekolah ini")] : [];
     }
 }
 
-public class StudentEditFormVM : StudentCreateFormVM
-{
-}
+public class StudentEditFormVM : StudentCreateFormVM;
 
 public class StudentDetailFormVM : StudentEditFormVM
 {
-    public string SchoolName { get; set; }
-    public bool IsActive { get; set; }
-    public bool InUse { get; set; }
+    public string SchoolName;
+    public bool IsActive, InUse;
 }
 
 public class StudentImportFormVM : BaseFormVM
