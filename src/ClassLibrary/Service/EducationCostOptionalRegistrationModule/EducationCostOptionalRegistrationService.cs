@@ -3,7 +3,6 @@ using ClassLibrary.Service.EducationCostOptionalRegistrationModule.Models;
 
 namespace ClassLibrary.Service.EducationCostOptionalRegistrationModule;
 
-/// <summary>GetEducationCost (inherited) lists the active optional costs, as the search form asks.</summary>
 public class EducationCostOptionalRegistrationService : EducationCostService
 {
     public EducationCostOptionalSearchStudentFormVM LoadSearchStudentForm(EducationCostOptionalSearchStudentFormVM model)
@@ -13,7 +12,7 @@ public class EducationCostOptionalRegistrationService : EducationCostService
         model.Students = db.Enrollments.Where(e => e.ClassGroup.EducationYearId == cost.EducationYearId && (cost.ClassLevelId ?? e.ClassGroup.ClassLevelId) == e.ClassGroup.ClassLevelId
                 && e.Student.IsActive && (e.Student.IdentificationNumber + " " + e.Student.Name).ToLower().Contains((model.Keyword ?? "").ToLower()))
             .Select(e => e.Student).Distinct().OrderBy(s => s.Name).ToList();
-        model.RegisteredIds = db.EducationCostOptionalRegistrations.Where(r => r.EducationCostId == cost.EducationCostId).Select(r => r.StudentId).ToList();
+        model.RegisteredIds = db.EducationCostOptionalRegistrations.Where(r => r.EducationCostId == model.EducationCostId).Select(r => r.StudentId).ToList();
         return model;
     }
 

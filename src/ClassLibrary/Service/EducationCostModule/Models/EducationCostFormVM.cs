@@ -1,47 +1,31 @@
-using ClassLibrary.Service.EducationYearModule.Models;
-
 namespace ClassLibrary.Service.EducationCostModule.Models;
 
 public class EducationCostSearchFormVM
 {
     public int? EducationYearId { get; set; }
-    public Dictionary<int, string> EducationYears { get; set; }
-    public List<EducationCost> EducationCosts { get; set; }
+    public Dictionary<int, string> EducationYears;
+    public List<EducationCost> EducationCosts;
     public virtual bool OptionalOnly => false;
 }
 
 public class EducationCostEditFormVM
 {
-    [ScaffoldColumn(false)]
-    public int EducationCostId { get; set; }
-
-    [Display(Name = "Nama"), Required(ErrorMessage = "Nama harus diisi")]
-    public string Name { get; set; }
-
+    [ScaffoldColumn(false)] public int EducationCostId { get; set; }
+    [Display(Name = "Nama"), Required(ErrorMessage = "Nama harus diisi")] public string Name { get; set; }
     [Display(Name = "Jumlah"), Required(ErrorMessage = "Jumlah harus diisi"), Range(0.01, 1e15, ErrorMessage = "Jumlah harus lebih dari 0")]
     public decimal Amount { get; set; }
-
     [Display(Name = "Jatuh Tempo"), Required(ErrorMessage = "Jatuh tempo harus diisi"), DataType(DataType.Date)]
     public DateTime DueDate { get; set; } = DateTime.Today;
-
-    [Display(Name = "Biaya Pilihan")]
-    public bool IsOptional { get; set; }
-
-    [ScaffoldColumn(false)]
-    public bool IsUsed { get; set; }
+    [Display(Name = "Biaya Pilihan")] public bool IsOptional { get; set; }
+    public bool IsUsed;
 
     public bool IsDeletable() => !IsUsed;
 }
 
 public class EducationCostCreateFormVM : EducationCostEditFormVM
 {
-    [ScaffoldColumn(false), Required(ErrorMessage = "Tahun ajaran harus diisi")]
-    public int? EducationYearId { get; set; }
-
-    [ScaffoldColumn(false)]
-    public int? ClassLevelId { get; set; }
-
-    public Dictionary<int, string> EducationYearList() => Choices.EducationYears();
+    [ScaffoldColumn(false), Required(ErrorMessage = "Tahun ajaran harus diisi")] public int? EducationYearId { get; set; }
+    [ScaffoldColumn(false)] public int? ClassLevelId { get; set; }
 
     public Dictionary<int, string> ClassLevelList()
     {

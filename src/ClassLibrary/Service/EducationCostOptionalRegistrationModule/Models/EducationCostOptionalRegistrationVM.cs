@@ -3,11 +3,7 @@ using ClassLibrary.Service.Models;
 
 namespace ClassLibrary.Service.EducationCostOptionalRegistrationModule.Models;
 
-public enum EducationCostOptionalStatusEnum
-{
-    [Display(Name = "Registrasikan")] Register,
-    [Display(Name = "Batalkan Registrasi")] UnRegister
-}
+public enum EducationCostOptionalStatusEnum { [Display(Name = "Registrasikan")] Register, [Display(Name = "Batalkan Registrasi")] UnRegister }
 
 public class EducationCostOptionalRegistrationSearchFormVM : EducationCostSearchFormVM
 {
@@ -18,9 +14,9 @@ public class EducationCostOptionalSearchStudentFormVM : BaseFormVM
 {
     public int EducationCostId { get; set; }
     public string Keyword { get; set; }
-    public EducationCost EducationCost { get; set; }
-    public List<Student> Students { get; set; }
-    public List<int> RegisteredIds { get; set; }
+    public EducationCost EducationCost;
+    public List<Student> Students;
+    public List<int> RegisteredIds;
 }
 
 public class EducationCostOptionalRegisterUnRegisterFormVM
