@@ -6,11 +6,10 @@ public class PaymentInformationService
 {
     public PaymentInformationSearchFormVM GetPayment(PaymentInformationSearchFormVM model)
     {
-        var end = model.EndDate?.AddDays(1);
         using var db = new DatabaseContext();
         model.Payments = db.Payments.Include(p => p.Student).Include(p => p.PaymentDetails)
-            .Where(p => (p.PaymentId.ToString() + " " + p.Student.IdentificationNumber + " " + p.Student.Name).ToLower().Contains((model.Keyword ?? "").ToLower())
-                && (model.StartDate == null || p.PaymentDate >= model.StartDate) && (end == null || p.PaymentDate < end))
+            .Where(p => EF.Functions.ILike(p.PaymentId.ToString() + " " + p.Student.IdentificationNumber + " " + p.Student.Name, $"%{model.Keyword}%")
+                && (model.StartDate == null || p.PaymentDate >= model.StartDate) && (model.EndDate == null || p.PaymentDate.Date <= model.EndDate))
             .OrderByDescending(p => p.PaymentId).ToList();
         return model;
     }

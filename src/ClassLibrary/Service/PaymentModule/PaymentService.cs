@@ -4,11 +4,7 @@ namespace ClassLibrary.Service.PaymentModule;
 
 public class PaymentService
 {
-    public StudentSearchFormVM SearchStudent(StudentSearchFormVM model)
-    {
-        model.Students = new StudentModule.StudentService().GetStudent(model).Students;
-        return model;
-    }
+    public StudentModule.Models.StudentDataVM SearchStudent(StudentSearchFormVM model) => new StudentModule.StudentService().GetStudent(model);
 
     public BillPaymentFormVM LoadBillFrom(BillPaymentFormVM model)
     {

@@ -1,8 +1,6 @@
-using ClassLibrary.Service.Models;
-
 namespace ClassLibrary.Service.PaymentCancellationInformationModule.Models;
 
-public class PaymentCancellationInformationSearchFormVM : BaseFormVM
+public class PaymentCancellationInformationSearchFormVM
 {
     public List<PaymentCancellation> PaymentCancellations { get; set; }
 }

@@ -1,12 +1,8 @@
-using ClassLibrary.Service.Models;
-
 namespace ClassLibrary.Service.PaymentCancellationModule.Models;
 
-public class PaymentSearchFormVM : PaymentInformationModule.Models.PaymentInformationSearchFormVM
-{
-}
+public class PaymentSearchFormVM : PaymentInformationModule.Models.PaymentInformationSearchFormVM;
 
-public class PaymentCancellationCreateFormVM : BaseFormVM
+public class PaymentCancellationCreateFormVM
 {
     public int PaymentId { get; set; }
 

@@ -1,8 +1,6 @@
-using ClassLibrary.Service.Models;
-
 namespace ClassLibrary.Service.PaymentInformationModule.Models;
 
-public class PaymentInformationSearchFormVM : BaseFormVM
+public class PaymentInformationSearchFormVM
 {
     [Display(Name = "Kata Kunci")]
     public string Keyword { get; set; }

@@ -2,9 +2,7 @@ using ClassLibrary.Service.Models;
 
 namespace ClassLibrary.Service.PaymentModule.Models;
 
-public class StudentSearchFormVM : StudentModule.Models.StudentDataVM
-{
-}
+public class StudentSearchFormVM : StudentModule.Models.StudentSearchFormVM;
 
 public class BillDataVM
 {
@@ -26,7 +24,6 @@ public class BillPaymentFormVM : BaseFormVM, IValidatableObject
         return BillVM.Load(db, StudentId, db.Enrollments.Where(e => e.StudentId == StudentId).OrderByDescending(e => e.EnrollmentId).Select(e => e.ClassGroup.EducationYearId).FirstOrDefault());
     }
 
-    // Posted rows carry only the cost id: their bills are loaded again.
     public IEnumerable<ValidationResult> Validate(ValidationContext validationContext)
     {
         var bills = Bills();
@@ -37,7 +34,7 @@ public class BillPaymentFormVM : BaseFormVM, IValidatableObject
         }
         foreach (var r in BillDataVMs.Where(r => r.PaymentAmount < 0 || r.PaymentAmount > r.Bill.Remaining))
         {
-            yield return new ValidationResult("Jumlah bayar " + r.Bill.EducationCostName + " tidak boleh negatif atau melebihi sisa tagihan.");
+            yield return new ValidationResult($"Jumlah bayar {r.Bill.EducationCostName} tidak boleh negatif atau melebihi sisa tagihan.");
         }
     }
 }
