@@ -7,8 +7,8 @@ public static class WorkbookExtension
 {
     public static MemoryStream ToWorkbook(this IEnumerable<object[]> rows, string sheetName)
     {
-        using var package = new ExcelPackage();
-        package.Workbook.Worksheets.Add(sheetName).Cells["A1"].LoadFromArrays(rows);
-        return new MemoryStream(package.GetAsByteArray());
+        using var p = new ExcelPackage();
+        p.Workbook.Worksheets.Add(sheetName).Cells["A1"].LoadFromArrays(rows);
+        return new MemoryStream(p.GetAsByteArray());
     }
 }

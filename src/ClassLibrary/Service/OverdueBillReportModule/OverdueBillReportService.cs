@@ -10,8 +10,9 @@ public class OverdueBillReportService
     public OverdueBillReportSearchFromVM LoadReport(OverdueBillReportSearchFromVM model, bool validate)
     {
         using var db = new DatabaseContext();
-        model.Students = db.Students.Where(s => db.EducationYears.Any(y => y.EducationYearId == model.EducationYearId && y.SchoolId == s.SchoolId)).OrderBy(s => s.Name).ToList()
-            .Select(s => (s, BillVM.Load(db, s.StudentId, model.EducationYearId.Value).Where(b => b.IsOverdue).Sum(b => b.Remaining))).Where(s => s.Item2 > 0).ToList();
+        var rows = db.Students.Where(s => db.EducationYears.Any(y => y.EducationYearId == model.EducationYearId && y.SchoolId == s.SchoolId)).OrderBy(s => s.Name).ToList()
+            .Select(s => new object[] { s.IdentificationNumber, s.Name, BillVM.Load(db, s.StudentId, model.EducationYearId.Value).Where(b => b.IsOverdue).Sum(b => b.Remaining) }).Where(r => (decimal)r[2] > 0).ToList();
+        model.Rows = rows.Prepend(new object[] { "NIS", "Nama", "Tunggakan" }).Append(new object[] { "Total", "", rows.Sum(r => (decimal)r[2]) }).ToList();
         return model;
     }
 

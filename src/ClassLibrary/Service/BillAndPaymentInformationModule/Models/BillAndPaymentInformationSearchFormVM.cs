@@ -1,20 +1,11 @@
-using ClassLibrary.Service.Models;
 using ClassLibrary.Service.OverdueBillReportModule.Models;
 
 namespace ClassLibrary.Service.BillAndPaymentInformationModule.Models;
 
-public class BillAndPaymentInformationSearchFormVM : EducationYearSearchFormVM, IValidatableObject
+public class BillAndPaymentInformationSearchFormVM : OverdueBillReportSearchFromVM, IValidatableObject
 {
     [Required(ErrorMessage = "NIS harus diisi")]
     public string IdentificationNumber { get; set; }
-
-    public Student Student { get; set; }
-    public List<BillVM> Bills { get; set; } = new();
-    public List<Payment> Payments { get; set; } = new();
-
-    public IEnumerable<object[]> Rows => Bills.Select(b => new object[] { b.EducationCostName, b.Amount, b.Paid, b.Remaining })
-        .Prepend(new object[] { IdentificationNumber + " " + Student?.Name, "Jumlah", "Dibayar", "Sisa" })
-        .Concat(Payments.Select(p => new object[] { "Pembayaran " + p.PaymentDate.ToString("dd-MM-yyyy"), p.PaymentDetails.Sum(d => d.Amount) }));
 
     public Student FindStudent()
     {

@@ -5,5 +5,5 @@ public class PaymentReportSearchFormVM
     [Required(ErrorMessage = "Tanggal harus diisi")]
     public DateTime? PaymentDate { get; set; }
 
-    public List<PaymentDetail> PaymentDetails { get; set; } = new();
+    public List<object[]> Rows { get; set; } = new();
 }
