@@ -14,7 +14,7 @@ public class EducationCostEditFormVM
     [Display(Name = "Nama"), Required(ErrorMessage = "Nama harus diisi")] public string Name { get; set; }
     [Display(Name = "Jumlah"), Required(ErrorMessage = "Jumlah harus diisi"), Range(0.01, 1e15, ErrorMessage = "Jumlah harus lebih dari 0")]
     public decimal Amount { get; set; }
-    [Display(Name = "Jatuh Tempo"), Required(ErrorMessage = "Jatuh tempo harus diisi"), DataType(DataType.Date)]
+    [Display(Name = "Jatuh Tempo"), Required(ErrorMessage = "Jatuh tempo harus diisi"), DataType(DataType.Date), DisplayFormat(DataFormatString = "{0:yyyy-MM-dd}", ApplyFormatInEditMode = true)]
     public DateTime DueDate { get; set; } = DateTime.Today;
     [Display(Name = "Biaya Pilihan")] public bool IsOptional { get; set; }
     public bool IsUsed;
