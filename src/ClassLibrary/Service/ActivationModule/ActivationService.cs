@@ -9,8 +9,8 @@ public class ActivationService
     public ActivationDataVM SaveActivation(ActivationSaveFormVM model)
     {
         using var db = new DatabaseContext();
-        db.Activations.RemoveRange(db.Activations);
-        db.Activations.Add(new Activation { SerialNumber = model.SerialNumber, DeviceId = model.DeviceId, License = model.License, LicenseLevel = model.LicenseLevel.ToString() });
+        db.RemoveRange(db.Activations);
+        db.Add(new Activation { SerialNumber = model.SerialNumber, DeviceId = model.DeviceId, License = model.License, LicenseLevel = model.LicenseLevel.ToString() });
         db.SaveChanges();
         return GetActivation();
     }

@@ -22,8 +22,7 @@ public class ActivationDataVM : ActivationCheckFormVM
 
 public class ApiActivationCheckForm
 {
-    public string serial_number { get; set; }
-    public string device_id { get; set; }
+    public string serial_number, device_id;
 }
 
 public class ApiActivationSaveForm : ApiActivationCheckForm

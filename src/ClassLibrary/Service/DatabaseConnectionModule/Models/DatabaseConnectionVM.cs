@@ -4,10 +4,9 @@ namespace ClassLibrary.Service.DatabaseConnectionModule.Models;
 
 public class VerificationFormVM : IValidatableObject
 {
-    [DataType(DataType.Password)]
     public string Password { get; set; }
 
-    public IEnumerable<ValidationResult> Validate(ValidationContext context)
+    public virtual IEnumerable<ValidationResult> Validate(ValidationContext c)
     {
         if (Password != new DatabaseConnectionService().LoadForm().Password)
         {
@@ -16,17 +15,16 @@ public class VerificationFormVM : IValidatableObject
     }
 }
 
-public class DatabaseConnectionFormVM : IValidatableObject
+public class DatabaseConnectionFormVM : VerificationFormVM
 {
     public string Server { get; set; }
     public int Port { get; set; }
     public string Database { get; set; }
     public string UserName { get; set; }
-    public string Password { get; set; }
 
     public string ConnectionString() => new NpgsqlConnectionStringBuilder { Host = Server, Port = Port, Database = Database, Username = UserName, Password = Password }.ConnectionString;
 
-    public IEnumerable<ValidationResult> Validate(ValidationContext context)
+    public override IEnumerable<ValidationResult> Validate(ValidationContext c)
     {
         try
         {

@@ -11,7 +11,7 @@ public class UserAccessSearchFormVM
 
 public class UserAccessDataVM : UserAccessSearchFormVM
 {
-    public List<User> Users { get; set; }
+    public List<User> Users;
 }
 
 public class UserAccessDetailVM : BaseFormVM
@@ -24,7 +24,7 @@ public class UserAccessDetailVM : BaseFormVM
     public string Password { get; set; }
     public bool IsActive { get; set; } = true;
     public List<ModuleEnum> Modules { get; set; } = new();
-    public bool HasPayments { get; set; }
+    public bool HasPayments;
 }
 
 public class UserAccessEditVM : UserAccessDetailVM
@@ -33,10 +33,10 @@ public class UserAccessEditVM : UserAccessDetailVM
 
 public class UserAccessCreateVM : UserAccessEditVM, IValidatableObject
 {
-    public IEnumerable<ValidationResult> Validate(ValidationContext validationContext)
+    public IEnumerable<ValidationResult> Validate(ValidationContext c)
     {
         using var db = new DatabaseContext();
-        if (string.IsNullOrEmpty(Password))
+        if (Password == null)
         {
             yield return new ValidationResult("Password harus diisi");
         }
