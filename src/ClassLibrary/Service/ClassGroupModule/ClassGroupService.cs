@@ -8,7 +8,7 @@ public class ClassGroupService
     {
         using var db = new DatabaseContext();
         model.ClassGroups = db.ClassGroups.Include(g => g.EducationYear.School).Include(g => g.ClassLevel)
-            .Where(g => (g.EducationYear.School.Name + " " + g.EducationYear.Name + " " + g.Name).ToLower().Contains((model.Keyword ?? "").ToLower())).OrderBy(g => g.Name).ToList();
+            .Where(g => EF.Functions.ILike(g.EducationYear.School.Name + " " + g.EducationYear.Name + " " + g.Name, $"%{model.Keyword}%")).OrderBy(g => g.Name).ToList();
         return model;
     }
 

@@ -17,7 +17,7 @@ public class ClassGroupStudentService
         using var db = new DatabaseContext();
         var group = db.ClassGroups.Include(g => g.EducationYear).First(g => g.ClassGroupId == model.ClassGroupId);
         model.Students = db.Enrollments.Where(e => e.ClassGroupId == group.ClassGroupId).Select(e => e.Student).ToList();
-        model.Candidates = db.Students.Where(s => s.SchoolId == group.EducationYear.SchoolId && s.IsActive && (s.IdentificationNumber + " " + s.Name).ToLower().Contains((model.Keyword ?? "").ToLower())
+        model.Candidates = db.Students.Where(s => s.SchoolId == group.EducationYear.SchoolId && s.IsActive && EF.Functions.ILike(s.IdentificationNumber + " " + s.Name, $"%{model.Keyword}%")
             && !db.Enrollments.Any(e => e.StudentId == s.StudentId && e.ClassGroup.EducationYearId == group.EducationYearId)).Take(100).ToList();
         return model;
     }

@@ -66,7 +66,6 @@ public class EducationYearService
         };
     }
 
-    /// <summary>A year with enrolments or costs is deactivated, any other removed with its class groups.</summary>
     public DeleteInfoVM Delete(EducationYearDetailFromVM model)
     {
         bool used = LoadDetailForm(model.EducationYearId).IsInUse;
@@ -93,7 +92,6 @@ public class EducationYearService
         };
     }
 
-    /// <summary>Adds new rows, renames the others, deletes the ones asked for unless they have students.</summary>
     public EducationYearManageClassGroupFromVM LoadManageClassgroupSave(EducationYearManageClassGroupFromVM model)
     {
         using var db = new DatabaseContext();

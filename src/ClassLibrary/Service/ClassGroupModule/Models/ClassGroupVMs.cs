@@ -8,14 +8,10 @@ public class ClassGroupSearchFormVM
     public List<ClassGroup> ClassGroups { get; set; }
 }
 
-public class ClassGroupEditFormVM : NameFormVM
-{
-}
+public class ClassGroupEditFormVM : NameFormVM { }
 
 public class ClassGroupCreateFormVM : NameFormVM
 {
     [Required(ErrorMessage = "Tahun ajaran harus diisi")] public int? EducationYearId { get; set; }
     [Required(ErrorMessage = "Tingkat kelas harus diisi")] public int? ClassLevelId { get; set; }
-    public Dictionary<int, string> EducationYears => Choices.EducationYears();
-    public Dictionary<int, string> ClassLevels => Choices.ClassLevels();
 }

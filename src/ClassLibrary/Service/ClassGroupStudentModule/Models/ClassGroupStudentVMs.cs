@@ -1,11 +1,8 @@
-using ClassLibrary.Service.EducationYearModule.Models;
-
 namespace ClassLibrary.Service.ClassGroupStudentModule.Models;
 
 public class ClassGroupStudentSearchFormVM
 {
     public int? EducationYearId { get; set; }
-    public Dictionary<int, string> EducationYears => Choices.EducationYears();
     public Dictionary<ClassGroup, int> ClassGroups { get; set; }
 }
 

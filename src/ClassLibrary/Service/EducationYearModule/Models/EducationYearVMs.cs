@@ -35,9 +35,7 @@ public class NameFormVM
     [Display(Name = "Nama"), Required(ErrorMessage = "Nama harus diisi")] public string Name { get; set; }
 }
 
-public class EducationYearEditFromVM : NameFormVM
-{
-}
+public class EducationYearEditFromVM : NameFormVM { }
 
 public class EducationYearSearchFormVM
 {
@@ -48,7 +46,6 @@ public class EducationYearCreateFromVM : BaseFormVM, IValidatableObject
 {
     [Required(ErrorMessage = "Sekolah harus diisi")] public int? SchoolId { get; set; }
     [Required(ErrorMessage = "Nama harus diisi")] public string Name { get; set; }
-    public Dictionary<int, string> Schools => Choices.Schools();
     public List<ClassLevelCountVM> EducationYearCreateFromClassLevelCountVMs { get; set; } = new();
 
     public IEnumerable<ValidationResult> Validate(ValidationContext validationContext)
