@@ -4,7 +4,6 @@ using Npgsql;
 
 namespace Tests;
 
-/// <summary>A browser-like client of the running site: keeps cookies, follows redirects, signs in.</summary>
 public class Site
 {
     public static readonly string BaseUrl = Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8080";
@@ -13,7 +12,6 @@ public class Site
 
     private readonly HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(BaseUrl) };
 
-    /// <summary>The address of the last page (after redirects) and its HTML.</summary>
     public string Url { get; private set; }
     public string Html { get; private set; }
 
@@ -38,10 +36,9 @@ public class Site
         return Html = WebUtility.HtmlDecode(response.Content.ReadAsStringAsync().Result);
     }
 
-    /// <summary>The anti-forgery token of the last page's form.</summary>
     public string Token() => Regex.Match(Html, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]*)\"").Groups[1].Value;
 
-    /// <summary>Runs SQL on the site's database (parameters @p0, @p1, ...) and returns the first value; for test data.</summary>
+    /// <summary>Runs SQL on the site's database (parameters @p0, @p1, ...) for test data.</summary>
     public static object Sql(string sql, params object[] args)
     {
         using var connection = new NpgsqlConnection(ConnectionString);
@@ -51,7 +48,6 @@ public class Site
         return command.ExecuteScalar();
     }
 
-    /// <summary>Inserts a row (columns comma-separated, values as parameters) and returns its id.</summary>
     public static int Add(string table, string columns, params object[] values) =>
         (int)Sql($"INSERT INTO \"{table}\" (\"{columns.Replace(",", "\",\"")}\") VALUES ({string.Join(",", values.Select((v, i) => "@p" + i))}) RETURNING *", values);
 
@@ -74,6 +70,5 @@ public class Site
         Post(path, Regex.Matches(Html, "name=\"([^\"]+)\" type=\"(?:hidden|text)\" value=\"([^\"]*)\"")
             .Select(m => (m.Groups[1].Value, m.Groups[2].Value)).Where(f => !set.Any(s => s.Name == f.Item1)).Concat(set).ToArray());
 
-    /// <summary>A text no other test run uses, for names and numbers.</summary>
     public static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N")[..8];
 }

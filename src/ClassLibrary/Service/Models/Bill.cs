@@ -1,6 +1,5 @@
 namespace ClassLibrary.Service.Models;
 
-/// <summary>One bill of a student in an education year: an education cost and what is paid of it.</summary>
 public class BillVM
 {
     public int EducationCostId { get; set; }

@@ -9,7 +9,6 @@ public enum DeleteInfoAction
     DeleteInstitutionBranch
 }
 
-/// <summary>What a delete did: the message to show and where the controller goes next.</summary>
 public class DeleteInfoVM<TAction>
 {
     public string Message { get; set; }

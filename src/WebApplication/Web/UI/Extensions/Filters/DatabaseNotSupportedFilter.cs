@@ -4,7 +4,6 @@ using System.Web.Mvc;
 
 namespace WebApplication.Web.UI.Extensions.Filters
 {
-    /// <summary>Sends a request whose database cannot be reached to ApplicationAccess/DatabaseNotSupported.</summary>
     public class DatabaseNotSupportedFilter : IExceptionFilter
     {
         public void OnException(ExceptionContext filterContext)
