@@ -2,5 +2,5 @@ namespace WebApplication.Helper;
 
 public static class Roman
 {
-    public static string ToRomanNumeral(int number) => number > 9 ? "X" + ToRomanNumeral(number - 10) : new[] { "", "I", "II", "III", "IV", "V", "VI", "VII", "VIII", "IX" }[number];
+    public static string ToRomanNumeral(int n) => n > 9 ? "X" + ToRomanNumeral(n - 10) : " I II III IV V VI VII VIII IX".Split(' ')[n];
 }

@@ -1,36 +1,7 @@
+using ClassLibrary.Service.InstitutionModule.Models;
 using ClassLibrary.Service.Models;
 
-namespace ClassLibrary.Service.InstitutionModule.Models;
-
-public enum SubmitDetail
-{
-    [Display(Name = "Ubah")] Edit,
-    [Display(Name = "Hapus")] Delete,
-    [Display(Name = "Nonaktifkan")] ForceDelete
-}
-
-public class InstitutionEditFormVM : BaseFormVM
-{
-    [Display(Name = "Nama"), Required(ErrorMessage = "Nama harus diisi")]
-    public string Name { get; set; }
-    public InstitutionBranch[] InstitutionBranches;
-}
-
-public class InstitutionBranchCreateFormVM : BaseFormVM
-{
-    [ScaffoldColumn(false)] public int InstitutionBranchId { get; set; }
-    [Display(Name = "Nama Cabang"), Required(ErrorMessage = "Nama cabang harus diisi")]
-    public string InstitutionBranchName { get; set; }
-    public bool IsUsed;
-}
-
-public class InstitutionBranchEditFormVM : InstitutionBranchCreateFormVM
-{
-}
-
-public class InstitutionBranchDetailFormVM : InstitutionBranchEditFormVM
-{
-}
+namespace ClassLibrary.Service.InstitutionModule;
 
 public class InstitutionService
 {

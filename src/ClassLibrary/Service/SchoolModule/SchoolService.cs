@@ -1,57 +1,6 @@
-using ClassLibrary.Service.Models;
+using ClassLibrary.Service.SchoolModule.Models;
 
-namespace ClassLibrary.Service.SchoolModule.Models;
-
-public enum SubmitDetail
-{
-    [Display(Name = "Ubah")] Edit,
-    [Display(Name = "Hapus")] Delete,
-    [Display(Name = "Nonaktifkan")] ForceDelete
-}
-
-public enum DeleteInfoAction
-{
-    Deactivate,
-    DeleteSchool
-}
-
-public class SchoolSearchFormVM : BaseFormVM
-{
-    public string Keyword { get; set; }
-    public School[] Schools;
-}
-
-public class SchoolCreateFormVM : BaseFormVM
-{
-    [ScaffoldColumn(false)] public int SchoolId { get; set; }
-    [Display(Name = "Nama"), Required(ErrorMessage = "Nama harus diisi")]
-    public string Name { get; set; }
-    [Display(Name = "Alamat"), Required(ErrorMessage = "Alamat harus diisi")]
-    public string Address { get; set; }
-    [ScaffoldColumn(false), Required(ErrorMessage = "Cabang harus diisi")]
-    public int? InstitutionBranchId { get; set; }
-    [ScaffoldColumn(false), Required(ErrorMessage = "Jenjang pendidikan harus diisi")]
-    public int? EducationalLevelId { get; set; }
-    public InstitutionBranch[] InstitutionBranches;
-    public EducationalLevel[] EducationalLevels;
-
-    public SchoolCreateFormVM()
-    {
-        using var db = new DatabaseContext();
-        InstitutionBranches = db.InstitutionBranches.Where(b => b.IsActive).ToArray();
-        EducationalLevels = db.EducationalLevels.ToArray();
-    }
-}
-
-public class SchoolEditFormVM : SchoolCreateFormVM
-{
-}
-
-public class SchoolDetailFormVM : SchoolEditFormVM
-{
-    public School School;
-    public bool IsUsed;
-}
+namespace ClassLibrary.Service.SchoolModule;
 
 public class SchoolService
 {
@@ -82,7 +31,7 @@ public class SchoolService
         return new() { SchoolId = id, Name = s.Name, Address = s.Address, InstitutionBranchId = s.InstitutionBranchId, EducationalLevelId = s.EducationalLevelId, School = s, IsUsed = db.EducationYears.Any(y => y.SchoolId == id) || db.Students.Any(t => t.SchoolId == id) };
     }
 
-    public DeleteInfoVM<DeleteInfoAction> DeleteSchool(SchoolDetailFormVM model)
+    public Service.Models.DeleteInfoVM<DeleteInfoAction> DeleteSchool(SchoolDetailFormVM model)
     {
         bool used = LoadDetailForm(model.SchoolId).IsUsed;
         using var db = new DatabaseContext();

@@ -1,0 +1,26 @@
+using ClassLibrary.Service.Models;
+
+namespace ClassLibrary.Service.InstitutionModule.Models;
+
+public enum SubmitDetail { [Display(Name = "Ubah")] Edit, [Display(Name = "Hapus")] Delete, [Display(Name = "Nonaktifkan")] ForceDelete }
+
+public class InstitutionEditFormVM
+{
+    [Display(Name = "Nama"), Required(ErrorMessage = "Nama harus diisi")] public string Name { get; set; }
+    public InstitutionBranch[] InstitutionBranches;
+}
+
+public class InstitutionBranchCreateFormVM : BaseFormVM
+{
+    [ScaffoldColumn(false)] public int InstitutionBranchId { get; set; }
+    [Display(Name = "Nama Cabang"), Required(ErrorMessage = "Nama cabang harus diisi")] public string InstitutionBranchName { get; set; }
+    public bool IsUsed;
+}
+
+public class InstitutionBranchEditFormVM : InstitutionBranchCreateFormVM
+{
+}
+
+public class InstitutionBranchDetailFormVM : InstitutionBranchEditFormVM
+{
+}
