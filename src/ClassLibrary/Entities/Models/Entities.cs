@@ -7,7 +7,7 @@ public class User
     public string Name { get; set; }
     public string Password { get; set; }
     public bool IsActive { get; set; }
-    public List<UserModule> UserModules { get; set; } = new List<UserModule>();
+    public List<UserModule> UserModules { get; set; } = new();
 }
 
 public class UserModule
@@ -47,7 +47,7 @@ public class EducationalLevel
 {
     public int EducationalLevelId { get; set; }
     public string Name { get; set; }
-    public List<ClassLevel> ClassLevels { get; set; } = new List<ClassLevel>();
+    public List<ClassLevel> ClassLevels { get; set; } = new();
 }
 
 public class ClassLevel
@@ -127,7 +127,7 @@ public class Payment
     public User User { get; set; }
     public DateTime PaymentDate { get; set; }
     public bool IsCancelled { get; set; }
-    public List<PaymentDetail> PaymentDetails { get; set; } = new List<PaymentDetail>();
+    public List<PaymentDetail> PaymentDetails { get; set; } = new();
 }
 
 public class PaymentDetail

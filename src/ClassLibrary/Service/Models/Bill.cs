@@ -10,10 +10,7 @@ public class BillVM
     public DateTime DueDate { get; set; }
     public bool IsOverdue => Remaining > 0 && DueDate < DateTime.Today;
 
-    /// <summary>
-    /// Every active cost of the year for all class levels or the student's class level there, optional
-    /// ones only where the student is registered; paid counts the payments that are not cancelled.
-    /// </summary>
+    /// <summary>Active costs of the year for all or the student's class level, optional ones if registered.</summary>
     public static List<BillVM> Load(DatabaseContext db, int studentId, int educationYearId)
     {
         var classLevelIds = db.Enrollments.Where(e => e.StudentId == studentId && e.ClassGroup.EducationYearId == educationYearId).Select(e => e.ClassGroup.ClassLevelId).ToList();

@@ -6,10 +6,7 @@ using ClassLibrary.Entities.Models;
 
 namespace WebApplication.Web.UI.Controllers
 {
-    /// <summary>
-    /// Lets in a signed-in, active user who holds Module (DEFAULT: every signed-in user); sends one without it
-    /// to ApplicationAccess/Unauthorized, and one not signed in to the login page.
-    /// </summary>
+    /// <summary>Lets in an active user who holds Module (DEFAULT: any signed-in user), else Unauthorized.</summary>
     public class AuthorizeModuleAttribute : AuthorizeAttribute
     {
         public ModuleEnum Module { get; set; }
