@@ -23,7 +23,7 @@ public class ClassGroupService
     public ClassGroupEditFormVM LoadEditForm(int id)
     {
         using var db = new DatabaseContext();
-        return new ClassGroupEditFormVM { Id = id, Name = db.ClassGroups.Find(id).Name };
+        return new() { Id = id, Name = db.ClassGroups.Find(id).Name };
     }
 
     public int EditSave(ClassGroupEditFormVM model)

@@ -43,7 +43,7 @@ public class EducationYearService
     public EducationYearEditFromVM LoadEditForm(int id)
     {
         using var db = new DatabaseContext();
-        return new EducationYearEditFromVM { Id = id, Name = db.EducationYears.Find(id).Name };
+        return new() { Id = id, Name = db.EducationYears.Find(id).Name };
     }
 
     public int EditSave(EducationYearEditFromVM model)
@@ -57,7 +57,7 @@ public class EducationYearService
     public EducationYearDetailFromVM LoadDetailForm(int id)
     {
         using var db = new DatabaseContext();
-        return new EducationYearDetailFromVM
+        return new()
         {
             EducationYearId = id,
             EducationYear = db.EducationYears.Include(y => y.School.EducationalLevel.ClassLevels).First(y => y.EducationYearId == id),
@@ -68,7 +68,7 @@ public class EducationYearService
 
     public DeleteInfoVM Delete(EducationYearDetailFromVM model)
     {
-        bool used = LoadDetailForm(model.EducationYearId).IsInUse;
+        var used = LoadDetailForm(model.EducationYearId).IsInUse;
         using var db = new DatabaseContext();
         var year = db.EducationYears.Find(model.EducationYearId);
         year.IsActive = false;
@@ -77,13 +77,13 @@ public class EducationYearService
             db.Remove(year);
         }
         db.SaveChanges();
-        return new DeleteInfoVM { Message = used ? "Tahun ajaran sudah dipakai, maka dinonaktifkan" : "Data berhasil dihapus", Action = used ? DeleteInfoAction.RedirectToDetails : DeleteInfoAction.Delete };
+        return new() { Message = used ? "Tahun ajaran sudah dipakai, maka dinonaktifkan" : "Data berhasil dihapus", Action = used ? DeleteInfoAction.RedirectToDetails : DeleteInfoAction.Delete };
     }
 
     public EducationYearManageClassGroupFromVM LoadManageClassgroupForm(int educationYearId, int classLevelId)
     {
         using var db = new DatabaseContext();
-        return new EducationYearManageClassGroupFromVM
+        return new()
         {
             EducationYearId = educationYearId,
             ClassLevelId = classLevelId,

@@ -5,10 +5,10 @@ namespace ClassLibrary.Service.ClassGroupModule.Models;
 public class ClassGroupSearchFormVM
 {
     public string Keyword { get; set; }
-    public List<ClassGroup> ClassGroups { get; set; }
+    public List<ClassGroup> ClassGroups;
 }
 
-public class ClassGroupEditFormVM : NameFormVM { }
+public class ClassGroupEditFormVM : NameFormVM;
 
 public class ClassGroupCreateFormVM : NameFormVM
 {

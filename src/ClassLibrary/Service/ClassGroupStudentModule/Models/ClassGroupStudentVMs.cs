@@ -3,15 +3,14 @@ namespace ClassLibrary.Service.ClassGroupStudentModule.Models;
 public class ClassGroupStudentSearchFormVM
 {
     public int? EducationYearId { get; set; }
-    public Dictionary<ClassGroup, int> ClassGroups { get; set; }
+    public Dictionary<ClassGroup, int> ClassGroups;
 }
 
 public class ClassGroupStudentManageStudentSearchFormVM
 {
-    public int ClassGroupId { get; set; }
+    public int ClassGroupId;
     public string Keyword { get; set; }
-    public List<Student> Students { get; set; }
-    public List<Student> Candidates { get; set; }
+    public List<Student> Students, Candidates;
 }
 
 public class ChangeClassFormVM

@@ -19,7 +19,7 @@ public static class Choices
     public static Dictionary<int, string> EducationYears()
     {
         using var db = new DatabaseContext();
-        return db.EducationYears.Where(y => y.IsActive).Select(y => new { y.EducationYearId, Name = y.School.Name + " " + y.Name }).ToDictionary(y => y.EducationYearId, y => y.Name);
+        return db.EducationYears.Include(y => y.School).Where(y => y.IsActive).ToDictionary(y => y.EducationYearId, y => y.School.Name + " " + y.Name);
     }
 
     public static Dictionary<int, string> ClassLevels()
@@ -29,32 +29,26 @@ public static class Choices
     }
 }
 
-public class NameFormVM
+public class NameFormVM : BaseFormVM
 {
     [ScaffoldColumn(false)] public int Id { get; set; }
     [Display(Name = "Nama"), Required(ErrorMessage = "Nama harus diisi")] public string Name { get; set; }
 }
 
-public class EducationYearEditFromVM : NameFormVM { }
+public class EducationYearEditFromVM : NameFormVM;
 
 public class EducationYearSearchFormVM
 {
-    public List<EducationYear> EducationYears { get; set; }
+    public List<EducationYear> EducationYears;
 }
 
-public class EducationYearCreateFromVM : BaseFormVM, IValidatableObject
+public class EducationYearCreateFromVM : NameFormVM, IValidatableObject
 {
     [Required(ErrorMessage = "Sekolah harus diisi")] public int? SchoolId { get; set; }
-    [Required(ErrorMessage = "Nama harus diisi")] public string Name { get; set; }
     public List<ClassLevelCountVM> EducationYearCreateFromClassLevelCountVMs { get; set; } = new();
 
-    public IEnumerable<ValidationResult> Validate(ValidationContext validationContext)
-    {
-        if (EducationYearCreateFromClassLevelCountVMs.Any(c => c.ClassGroupNames.Any(string.IsNullOrWhiteSpace)))
-        {
-            yield return new ValidationResult("Nama rombongan belajar harus diisi");
-        }
-    }
+    public IEnumerable<ValidationResult> Validate(ValidationContext c) =>
+        EducationYearCreateFromClassLevelCountVMs.Any(r => r.ClassGroupNames.Any(string.IsNullOrWhiteSpace)) ? [new("Nama rombongan belajar harus diisi")] : [];
 }
 
 public class ClassLevelCountVM
@@ -68,9 +62,9 @@ public class ClassLevelCountVM
 public class EducationYearDetailFromVM : BaseFormVM
 {
     public int EducationYearId { get; set; }
-    public EducationYear EducationYear { get; set; }
-    public bool IsInUse { get; set; }
-    public List<ClassGroup> ClassGroups { get; set; }
+    public EducationYear EducationYear;
+    public bool IsInUse;
+    public List<ClassGroup> ClassGroups;
 }
 
 public class EducationYearManageClassGroupFromVM : BaseFormVM
@@ -85,6 +79,6 @@ public class EducationYearManageClassGroupFromDetailClassGroupVM
 {
     public int ClassGroupId { get; set; }
     [Required(ErrorMessage = "Nama rombongan belajar harus diisi")] public string ClassGroupName { get; set; }
-    public string ClassGroupNameOld { get; set; }
+    public string ClassGroupNameOld;
     public bool IsDeleteRequsted { get; set; }
 }
