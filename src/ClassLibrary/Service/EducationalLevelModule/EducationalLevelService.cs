@@ -1,5 +1,4 @@
 using ClassLibrary.Service.EducationalLevelModule.Models;
-using ClassLibrary.Service.Models;
 
 namespace ClassLibrary.Service.EducationalLevelModule;
 
@@ -8,7 +7,7 @@ public class EducationalLevelService
     public EducationalLevelSearchFormVM GetEducationalLevel(EducationalLevelSearchFormVM model)
     {
         using var db = new DatabaseContext();
-        model.EducationalLevels = db.EducationalLevels.OrderBy(l => l.Name).ToArray();
+        model.EducationalLevels = db.EducationalLevels.ToArray();
         return model;
     }
 
@@ -25,22 +24,21 @@ public class EducationalLevelService
         return new() { EducationalLevelId = id, Name = db.EducationalLevels.Find(id).Name, NumberOfSchoolYears = rows.Count, EducationalLevelEditFormDetailClassLevelVMs = rows };
     }
 
-    public DeleteInfoVM DeleteEducationalLevel(EducationalLevelDetailFormVM model)
+    public Service.Models.DeleteInfoVM DeleteEducationalLevel(EducationalLevelDetailFormVM model)
     {
         using var db = new DatabaseContext();
         var level = db.EducationalLevels.Find(model.EducationalLevelId);
         bool used = db.Schools.Any(s => s.EducationalLevelId == level.EducationalLevelId);
         if (!used) db.Remove(level);
         db.SaveChanges();
-        return new() { Action = used ? DeleteInfoAction.RedirectToDetails : DeleteInfoAction.RedirectToIndex, Message = "Jenjang pendidikan " + level.Name + (used ? " dipakai sekolah, maka tidak dapat dihapus." : " berhasil dihapus.") };
+        return new() { Action = used ? default : Service.Models.DeleteInfoAction.RedirectToIndex, Message = "Jenjang pendidikan " + level.Name + (used ? " dipakai sekolah, maka tidak dapat dihapus." : " berhasil dihapus.") };
     }
 
-    // A class level past the rows stays while class groups or costs use it.
     int Save(int id, string name, IEnumerable<EducationalLevelCreateFormDetailClassLevelVM> rows)
     {
         using var db = new DatabaseContext();
-        var level = db.EducationalLevels.Include(l => l.ClassLevels).SingleOrDefault(l => l.EducationalLevelId == id) ?? db.Add(new EducationalLevel()).Entity;
-        var old = level.ClassLevels.OrderBy(c => c.ClassLevelOrder).ToList();
+        var level = db.EducationalLevels.Find(id) ?? db.Add(new EducationalLevel()).Entity;
+        var old = db.ClassLevels.Where(c => c.EducationalLevelId == id).OrderBy(c => c.ClassLevelOrder).ToList();
         level.Name = name;
         level.ClassLevels = old.Skip(rows.Count()).Where(c => db.ClassGroups.Any(g => g.ClassLevelId == c.ClassLevelId) || db.EducationCosts.Any(e => e.ClassLevelId == c.ClassLevelId)).ToList();
         int i = 0;

@@ -1,5 +1,4 @@
 using ClassLibrary.Service.InstitutionModule.Models;
-using ClassLibrary.Service.Models;
 
 namespace ClassLibrary.Service.InstitutionModule;
 
@@ -8,7 +7,7 @@ public class InstitutionService
     public InstitutionEditFormVM GetInstitution()
     {
         using var db = new DatabaseContext();
-        return new() { Name = db.Institutions.First().Name, InstitutionBranches = db.InstitutionBranches.OrderBy(b => b.Name).ToArray() };
+        return new() { Name = db.Institutions.First().Name, InstitutionBranches = db.InstitutionBranches.ToArray() };
     }
 
     public InstitutionEditFormVM LoadEditInstitutionForm() => GetInstitution();
@@ -39,7 +38,7 @@ public class InstitutionService
         return new() { InstitutionBranchId = id, InstitutionBranchName = db.InstitutionBranches.Find(id).Name, IsUsed = db.Schools.Any(s => s.InstitutionBranchId == id) };
     }
 
-    public DeleteInfoVM InstitutionBranchDelete(InstitutionBranchDetailFormVM model)
+    public Service.Models.DeleteInfoVM InstitutionBranchDelete(InstitutionBranchDetailFormVM model)
     {
         bool used = LoadInstitutionBranchDetailForm(model.InstitutionBranchId).IsUsed;
         using var db = new DatabaseContext();
@@ -47,6 +46,6 @@ public class InstitutionService
         branch.IsActive = false;
         if (!used) db.Remove(branch);
         db.SaveChanges();
-        return new() { Action = used ? DeleteInfoAction.RedirectToDetails : DeleteInfoAction.DeleteInstitutionBranch, Message = "Cabang " + branch.Name + (used ? " dipakai sekolah, maka dinonaktifkan." : " berhasil dihapus.") };
+        return new() { Action = used ? default : Service.Models.DeleteInfoAction.DeleteInstitutionBranch, Message = "Cabang " + branch.Name + (used ? " dipakai sekolah, maka dinonaktifkan." : " berhasil dihapus.") };
     }
 }

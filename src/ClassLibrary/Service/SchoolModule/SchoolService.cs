@@ -7,7 +7,7 @@ public class SchoolService
     public SchoolSearchFormVM GetSchool(SchoolSearchFormVM model)
     {
         using var db = new DatabaseContext();
-        model.Schools = db.Schools.Where(s => s.Name.ToLower().Contains((model.Keyword ?? "").ToLower())).OrderBy(s => s.Name).ToArray();
+        model.Schools = db.Schools.Where(s => EF.Functions.ILike(s.Name, "%" + model.Keyword + "%")).ToArray();
         return model;
     }
 
@@ -27,7 +27,7 @@ public class SchoolService
     public SchoolDetailFormVM LoadDetailForm(int id)
     {
         using var db = new DatabaseContext();
-        var s = db.Schools.Include(x => x.InstitutionBranch).Include(x => x.EducationalLevel).Single(x => x.SchoolId == id);
+        var s = db.Schools.Include("InstitutionBranch").Include("EducationalLevel").Single(x => x.SchoolId == id);
         return new() { SchoolId = id, Name = s.Name, Address = s.Address, InstitutionBranchId = s.InstitutionBranchId, EducationalLevelId = s.EducationalLevelId, School = s, IsUsed = db.EducationYears.Any(y => y.SchoolId == id) || db.Students.Any(t => t.SchoolId == id) };
     }
 
@@ -39,6 +39,6 @@ public class SchoolService
         school.IsActive = false;
         if (!used) db.Remove(school);
         db.SaveChanges();
-        return new() { Action = used ? DeleteInfoAction.Deactivate : DeleteInfoAction.DeleteSchool, Message = "Sekolah " + school.Name + (used ? " dipakai, maka dinonaktifkan." : " berhasil dihapus.") };
+        return new() { Action = used ? default : DeleteInfoAction.DeleteSchool, Message = "Sekolah " + school.Name + (used ? " dipakai, maka dinonaktifkan." : " berhasil dihapus.") };
     }
 }

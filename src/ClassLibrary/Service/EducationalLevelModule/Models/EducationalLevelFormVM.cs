@@ -1,5 +1,3 @@
-using ClassLibrary.Service.Models;
-
 namespace ClassLibrary.Service.EducationalLevelModule.Models;
 
 public enum Submit { [Display(Name = "Masukkan Gambar")] MasukkanGambar }
@@ -13,7 +11,7 @@ public class EducationalLevelSearchFormVM
     public EducationalLevel[] EducationalLevels;
 }
 
-public class EducationalLevelCreateFormVM : BaseFormVM
+public class EducationalLevelCreateFormVM : Service.Models.BaseFormVM
 {
     [Display(Name = "Nama"), Required(ErrorMessage = "Nama harus diisi")] public string Name { get; set; }
     [Display(Name = "Jumlah Tahun"), Required(ErrorMessage = "Jumlah tahun harus diisi"), Range(1, 20, ErrorMessage = "Jumlah tahun 1 sampai 20")] public int NumberOfSchoolYears { get; set; }

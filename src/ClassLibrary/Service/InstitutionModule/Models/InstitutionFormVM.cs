@@ -1,5 +1,3 @@
-using ClassLibrary.Service.Models;
-
 namespace ClassLibrary.Service.InstitutionModule.Models;
 
 public enum SubmitDetail { [Display(Name = "Ubah")] Edit, [Display(Name = "Hapus")] Delete, [Display(Name = "Nonaktifkan")] ForceDelete }
@@ -10,10 +8,10 @@ public class InstitutionEditFormVM
     public InstitutionBranch[] InstitutionBranches;
 }
 
-public class InstitutionBranchCreateFormVM : BaseFormVM
+public class InstitutionBranchCreateFormVM : Service.Models.BaseFormVM
 {
-    [ScaffoldColumn(false)] public int InstitutionBranchId { get; set; }
-    [Display(Name = "Nama Cabang"), Required(ErrorMessage = "Nama cabang harus diisi")] public string InstitutionBranchName { get; set; }
+    public int InstitutionBranchId { get; set; }
+    [Required(ErrorMessage = "Nama cabang harus diisi")] public string InstitutionBranchName { get; set; }
     public bool IsUsed;
 }
 

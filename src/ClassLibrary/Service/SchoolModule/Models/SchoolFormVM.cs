@@ -1,5 +1,3 @@
-using ClassLibrary.Service.Models;
-
 namespace ClassLibrary.Service.SchoolModule.Models;
 
 public enum SubmitDetail { [Display(Name = "Ubah")] Edit, [Display(Name = "Hapus")] Delete, [Display(Name = "Nonaktifkan")] ForceDelete }
@@ -12,7 +10,7 @@ public class SchoolSearchFormVM
     public School[] Schools;
 }
 
-public class SchoolCreateFormVM : BaseFormVM
+public class SchoolCreateFormVM : Service.Models.BaseFormVM
 {
     public int SchoolId { get; set; }
     [Required(ErrorMessage = "Nama harus diisi")] public string Name { get; set; }
