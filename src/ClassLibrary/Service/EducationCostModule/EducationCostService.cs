@@ -7,7 +7,7 @@ public class EducationCostService
     public EducationCostSearchFormVM GetEducationCost(EducationCostSearchFormVM model)
     {
         using var db = new DatabaseContext();
-        model.EducationYears = db.EducationYears.Include(y => y.School).ToDictionary(y => y.EducationYearId, y => y.School.Name + " " + y.Name);
+        model.EducationYears = EducationYearModule.Models.Choices.EducationYears(false);
         model.EducationCosts = db.EducationCosts.Include(c => c.ClassLevel).Where(c => c.EducationYearId == model.EducationYearId && (!model.OptionalOnly || c.IsOptional && c.IsActive))
             .OrderBy(c => c.DueDate).ToList();
         return model;

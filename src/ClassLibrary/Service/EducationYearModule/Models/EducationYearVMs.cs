@@ -16,10 +16,10 @@ public static class Choices
         return db.Schools.Where(s => s.IsActive).ToDictionary(s => s.SchoolId, s => s.Name);
     }
 
-    public static Dictionary<int, string> EducationYears()
+    public static Dictionary<int, string> EducationYears(bool activeOnly = true)
     {
         using var db = new DatabaseContext();
-        return db.EducationYears.Include(y => y.School).Where(y => y.IsActive).ToDictionary(y => y.EducationYearId, y => y.School.Name + " " + y.Name);
+        return db.EducationYears.Include(y => y.School).Where(y => y.IsActive || !activeOnly).ToDictionary(y => y.EducationYearId, y => y.School.Name + " " + y.Name);
     }
 
     public static Dictionary<int, string> ClassLevels()

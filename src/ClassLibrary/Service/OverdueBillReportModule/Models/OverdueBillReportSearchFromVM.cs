@@ -7,12 +7,5 @@ public class OverdueBillReportSearchFromVM
 
     public List<object[]> Rows { get; set; } = new();
 
-    public Dictionary<int, string> EducationYears
-    {
-        get
-        {
-            using var db = new DatabaseContext();
-            return db.EducationYears.Include(y => y.School).ToDictionary(y => y.EducationYearId, y => y.School.Name + " - " + y.Name);
-        }
-    }
+    public Dictionary<int, string> EducationYears => EducationYearModule.Models.Choices.EducationYears(false);
 }
