@@ -22,6 +22,8 @@ public class ApplicationAccessTests
         await site.Post("/ApplicationAccess/Logout", ("__RequestVerificationToken", site.Token()));
         await site.Get("/Home/Menu");
         Assert.StartsWith("/ApplicationAccess/Login", site.Url);
+        await site.Post("/ApplicationAccess/Login", ("__RequestVerificationToken", site.Token()), ("Email", Site.AdminEmail), ("Password", Site.AdminPassword), ("ReturnUrl", Site.BaseUrl + "/Home/Contact"));
+        Assert.Equal("/Home/Menu", site.Url);
     }
 
     [Theory]

@@ -24,6 +24,7 @@ public class InstitutionTests
         var level = site.Url.Split('/', '?')[3];
         Assert.Contains("Kelas IV:", await Go("Ubah", "Tambah Tingkat"));
         Assert.DoesNotContain("Kelas IV", await Go("Ubah", "Kurangi Tingkat", "Ubah", "Batal"));
+        Assert.Contains("Nama harus diisi", await Set(("Name", ""), ("submit", "Tambah Tingkat")));
         await Set(("Name", name + "L"));
         await site.Post("/School/Create", ("Name", name), ("Address", "A"), ("InstitutionBranchId", branch), ("EducationalLevelId", level));
         await Go("Ubah");

@@ -26,7 +26,7 @@ namespace WebApplication.Web.UI.Controllers
             if (ModelState.IsValid)
             {
                 service.Login(model, Request.GetOwinContext());
-                if (!string.IsNullOrEmpty(model.ReturnUrl))
+                if (!string.IsNullOrEmpty(model.ReturnUrl) && Url.IsLocalUrl(model.ReturnUrl))
                 {
                     return Redirect(model.ReturnUrl);
                 }

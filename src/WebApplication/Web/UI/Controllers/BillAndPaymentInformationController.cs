@@ -28,7 +28,7 @@ namespace WebApplication.Web.UI.Controllers
         public FileResult DownloadBillAndPaymentInformation(int? EducationYearId, string IdentificationNumber)
         {
             MemoryStream stream = service.DownlodBillAndPaymentInformation(EducationYearId, IdentificationNumber);
-            return File(stream, "application/vnd.ms-excel", "Tagihan-dan-Pembayaran.xlsx");
+            return File(stream, "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", "Tagihan-dan-Pembayaran.xlsx");
         }
     }
 }

@@ -89,7 +89,7 @@ namespace WebApplication.Web.UI.Controllers
         [HttpPost]
         public ActionResult Edit(EducationalLevelEditFormVM model, string submit)
         {
-            if (submit == model.GetEnumSubmitDisplayName(SubmitEdit.TambahTingkat))
+            if (submit == model.GetEnumSubmitDisplayName(SubmitEdit.TambahTingkat) && ModelState.IsValid)
             {
                 ModelState.Clear();
                 model.NumberOfSchoolYears = model.NumberOfSchoolYears + 1;
@@ -107,7 +107,7 @@ namespace WebApplication.Web.UI.Controllers
                     messageInfo = "Data jenjang pendidikan " + model.Name + " berhasil disimpan."
                 });
             }
-            else if (submit == model.GetEnumSubmitDisplayName(SubmitEdit.KurangiTingkat))
+            else if (submit == model.GetEnumSubmitDisplayName(SubmitEdit.KurangiTingkat) && ModelState.IsValid)
             {
                 ModelState.Clear();
                 model.NumberOfSchoolYears = model.NumberOfSchoolYears - 1;

@@ -17,7 +17,7 @@ namespace WebApplication.Web.UI.Controllers
         ActivationService activationService = new ActivationService();
         public ActionResult Index()
         {
-            var db = new ClassLibrary.Entities.DataAccessLayer.DatabaseContext();
+            using var db = new ClassLibrary.Entities.DataAccessLayer.DatabaseContext();
             var ez = db.Users.ToList();
             if (User.Identity.IsAuthenticated)
             {

@@ -24,7 +24,7 @@ namespace WebApplication.Web.UI.Controllers
         {
             var stream = service.DownlodReport(EducationYearId);
 
-            return File(stream, "application/vnd.ms-excel", "Tunggakan.xlsx");
+            return File(stream, "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", "Tunggakan.xlsx");
 
         }
     }

@@ -133,10 +133,10 @@ namespace WebApplication.Web.UI.Controllers
                 }
                 else
                 {
-                    MemoryStream stream = studentService.ImportStudentSave(model);
+                    using MemoryStream stream = studentService.ImportStudentSave(model);
 
-                    OfficeOpenXml.ExcelPackage pck = new OfficeOpenXml.ExcelPackage(stream);
-                    string fileName = "Result_" + DateTime.Now.ToString("yyyyMMddhhmmss") + ".xlsx";
+                    using OfficeOpenXml.ExcelPackage pck = new OfficeOpenXml.ExcelPackage(stream);
+                    string fileName = "Result_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".xlsx";
                     var path = Server.MapPath("~/App_Data/" + fileName);
                     pck.SaveAs(new FileInfo(path));
 
@@ -151,20 +151,20 @@ namespace WebApplication.Web.UI.Controllers
             fileName = Path.GetFileName(fileName);
             var path = Server.MapPath("~/App_Data/" + fileName);
             byte[] FileBytes = System.IO.File.ReadAllBytes(path);
-            return File(FileBytes, "application/vnd.ms-excel", fileName);
+            return File(FileBytes, "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", fileName);
         }
 
         public FileResult ResultFile(string strStream)
         {
-            byte[] Buffer = System.Text.Encoding.ASCII.GetBytes(strStream);
+            byte[] Buffer = System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(strStream);
             MemoryStream stream = new MemoryStream(Buffer);
-            return File(stream, "application/vnd.ms-excel", "Result.xlsx");
+            return File(stream, "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", "Result.xlsx");
         }
 
         public FileResult DownloadImportTemplate()
         {
             var stream = studentService.GetExcelImportStudentTemplate();
-            return File(stream, "application/vnd.ms-excel", "Siswa.xlsx");
+            return File(stream, "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", "Siswa.xlsx");
         }
     }
 }
