@@ -9,7 +9,7 @@ namespace WebApplication.Web.UI.Controllers
     [Authorize]
     public class ClassGroupController : Controller
     {
-        private ClassLibrary.Service.ClassGroupModule.ClassGroupService classGroupService = new ClassGroupService();
+        private ClassGroupService classGroupService = new ClassGroupService();
         public ActionResult Index(ClassGroupSearchFormVM model, string messageInfo)
         {
             ViewBag.messageInfo = messageInfo;

@@ -19,8 +19,7 @@ namespace WebApplication.Web.UI.Controllers
         {
             if (ModelState.IsValid)
             {
-                var model2 = service.LoadForm();
-                return View(model2);
+                return View(service.LoadForm());
             }
             else
             {

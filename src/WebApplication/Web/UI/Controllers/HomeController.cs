@@ -18,7 +18,7 @@ namespace WebApplication.Web.UI.Controllers
         public ActionResult Index()
         {
             using var db = new ClassLibrary.Entities.DataAccessLayer.DatabaseContext();
-            var ez = db.Users.ToList();
+            db.Users.ToList();
             if (User.Identity.IsAuthenticated)
             {
                 return RedirectToAction("Menu");
