@@ -10,7 +10,7 @@ public class EducationYearTests
         var (site, b) = (await Site.SignedIn(), Site.Unique("VII-B"));
         Task<string> submit(params (string, string)[] set) => site.Submit(site.Url, set);
         Task<string> follow(string part) => site.Get(site.Html.Split('"').First(s => s.Contains(part)));
-        Task<string> manage(object group, object student, string action) => site.Get($"/ClassGroupStudent/ManageStudent/{group}?StudentId={student}&ActionmManage={action}");
+        Task<string> manage(object group, object student, string action) => site.Get($"/ClassGroupStudent/ManageStudent/{group}?StudentId={student}&ActionManage={action}");
         const string row = "EducationYearCreateFromClassLevelCountVMs[";
         await site.Get("/EducationYear/Create");
         await submit(("SchoolId", y.School + ""), ("Name", "2027/2028"));

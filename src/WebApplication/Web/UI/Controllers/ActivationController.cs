@@ -32,8 +32,8 @@ namespace WebApplication.Web.UI.Controllers
                     string url = System.Configuration.ConfigurationManager.AppSettings["LicenseServerUrl"] + "/api/activation/check";
                     using (var client = new System.Net.Http.HttpClient())
                     {
-                        var apiUrl = Newtonsoft.Json.JsonConvert.SerializeObject(postData);
-                        var contentString = new System.Net.Http.StringContent(apiUrl, System.Text.Encoding.UTF8, "application/json");
+                        var postJson = Newtonsoft.Json.JsonConvert.SerializeObject(postData);
+                        var contentString = new System.Net.Http.StringContent(postJson, System.Text.Encoding.UTF8, "application/json");
                         var response = client.PostAsync(url, contentString).Result;
                         // Json.Decode returns a dynamic object, so a missing status or message
                         // member fails only at runtime when it is accessed.
@@ -124,8 +124,8 @@ namespace WebApplication.Web.UI.Controllers
                             model.License = jsonResult.message.data.license;
                             model.LicenseLevel = (LicenseLevelEnum)Enum.Parse(typeof(LicenseLevelEnum), jsonResult.message.data.license_level);
 
-                            var apiUrl = Newtonsoft.Json.JsonConvert.SerializeObject(postData);
-                            var contentString = new System.Net.Http.StringContent(apiUrl, System.Text.Encoding.UTF8, "application/json");
+                            var postJson = Newtonsoft.Json.JsonConvert.SerializeObject(postData);
+                            var contentString = new System.Net.Http.StringContent(postJson, System.Text.Encoding.UTF8, "application/json");
                             var response = client.PostAsync(url, contentString).Result;
                             jsonResult = System.Web.Helpers.Json.Decode(response.Content.ReadAsStringAsync().Result);
                         }

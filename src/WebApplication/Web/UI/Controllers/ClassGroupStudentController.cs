@@ -24,15 +24,15 @@ namespace WebApplication.Web.UI.Controllers
             return View(model);
         }
 
-        public ActionResult ManageStudent(int id, ClassGroupStudentManageStudentSearchFormVM model, string messageInfo, int StudentId = 0, string ActionmManage = "")
+        public ActionResult ManageStudent(int id, ClassGroupStudentManageStudentSearchFormVM model, string messageInfo, int StudentId = 0, string ActionManage = "")
         {
             if (StudentId != 0)
             {
-                if (ActionmManage == "Add")
+                if (ActionManage == "Add")
                 {
                     messageInfo = classGroupStudentService.AddStudentToClassGroup(id, StudentId);
                 }
-                if (ActionmManage == "Remove")
+                if (ActionManage == "Remove")
                 {
                     messageInfo = classGroupStudentService.RemoveStudentFromClassGroup(id, StudentId);
                 }
